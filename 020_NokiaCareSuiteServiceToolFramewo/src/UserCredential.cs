@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Security;
+using Nokia.Enterprise.Repository;
+
+namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
+{
+    public sealed class UserCredential
+    {
+        private readonly SecureString login = new SecureString();
+        private readonly SecureString password = new SecureString();
+
+        private ServerConfiguration serverConfiguration = new ServerConfiguration();
+
+        public UserCredential(IEnumerable<char> login, IEnumerable<char> password)
+            : this(login, password, new ServerConfiguration(), true)
+        {
+        }
+
+        public UserCredential(IEnumerable<char> login, IEnumerable<char> password, ServerConfiguration serverConfiguration)
+            : this(login, password, serverConfiguration, true)
+        {
+        }
+
+        public UserCredential(IEnumerable<char> login, IEnumerable<char> password, ServerConfiguration serverConfiguration, bool saveCookie)
+        {
+            foreach (var current in login)
+            {
+                this.login.AppendChar(current);
+            }
+
+            foreach (var current in password)
+            {
+                this.password.AppendChar(current);
+            }
+
+            this.serverConfiguration = serverConfiguration;
+            this.SaveCookie = saveCookie;
+        }
+
+        public string Login
+        {
+            get
+            {
+                IntPtr intPtr = Marshal.SecureStringToBSTR(this.login);
+                return Marshal.PtrToStringUni(intPtr);
+            }
+        }
+
+        public string Password
+        {
+            get
+            {
+                IntPtr intPtr = Marshal.SecureStringToBSTR(this.password);
+                return Marshal.PtrToStringUni(intPtr);
+            }
+        }
+
+        public ServerConfiguration ServerConfiguration
+        {
+            get { return this.serverConfiguration; }
+            set { this.serverConfiguration = value; }
+        }
+
+        public bool SaveCookie { get; private set; }
+
+        public static explicit operator ServerAccessProperties(UserCredential uc)
+        {
+            var properties = new ServerAccessProperties
+            {
+                UserName = uc.Login,
+                Password = uc.Password,
+                ServerConfiguration = uc.ServerConfiguration,
+                ApplicationVendor = "Nokia"
+            };
+
+            return properties;
+        }
+    }
+}

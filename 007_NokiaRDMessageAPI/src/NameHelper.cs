@@ -15,6 +15,25 @@ namespace Nokia.RD.MessageAPI
         }
     }
 
+    /// <summary>
+    /// Builds beautified names word by word.
+    /// </summary>
+    static class StringBuilderExtensions
+    {
+        /// <summary>
+        /// Appends the word with its first letter in upper case and the rest in lower case.
+        /// </summary>
+        internal static void AddWord(this StringBuilder builder, string word)
+        {
+            if (word.Length == 0)
+            {
+                return;
+            }
+            builder.Append(word[0].ToUpper());
+            builder.Append(word.Substring(1).ToLower(System.Globalization.CultureInfo.CurrentCulture));
+        }
+    }
+
     public static class NameHelper
     {
 

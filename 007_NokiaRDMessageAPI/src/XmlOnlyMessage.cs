@@ -78,7 +78,7 @@ namespace Nokia.RD.MessageAPI {
             xmlDoc = String2XmlDoc(xmlString);
             // Decoded with ignoreDecodeErrors false, so a message that first decoded only with
             // errors ignored may throw while being deserialized.
-            msgXml = Loader.MessageXmlIsiMessageFactory(xmlString, false);
+            msgXml = MessageXml.Loader.MessageXmlIsiMessageFactory(xmlString, false);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace Nokia.RD.MessageAPI {
         /// </summary>
         public string TransactionId
         {
-            get { return msgXml.SenderObject; }
+            get { return msgXml.TransactionId; }
         }
 
         /// <summary>

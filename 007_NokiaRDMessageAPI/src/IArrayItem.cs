@@ -1,0 +1,9 @@
+namespace Nokia.RD.MessageAPI
+{
+    /// <summary>
+    /// Marks an item of a complex array.
+    /// </summary>
+    public interface IArrayItem
+    {
+    }
+}

@@ -133,7 +133,7 @@ namespace Nokia.RD.MessageAPI
 		/// </summary>
 		/// <param name="xml">Xml message container to set value</param>
 		/// <param name="fieldName">specific name of the field at the xml file</param>
-		public virtual void SetValue( MessageXmlContainer xml, string fieldName) {
+		public override void SetValue( MessageXmlContainer xml, string fieldName) {
 			// Here Field is used instead of FieldRaw, so the constant name is read from the
 			// element text rather than from RawValue.
 			string valueString = xml.Field( fieldName);

@@ -37,7 +37,7 @@ namespace Nokia.RD.MessageAPI {
 		/// </remarks>
 		protected NumberWithConstantTableUInt64 ()
 			:base() {}
-		protected NumberWithConstantTableUInt64 (uint value)
+		protected NumberWithConstantTableUInt64 (ulong value)
 			:base( value) {}
 		protected NumberWithConstantTableUInt64 (CONSTANT value)
 			:base( value) {}

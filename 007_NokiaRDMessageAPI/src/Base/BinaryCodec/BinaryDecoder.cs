@@ -240,7 +240,9 @@ namespace Nokia.RD.MessageAPI.Base.BinaryCodec
         public void DecodeIsiHeader(long ResourceId, long MessageIdSize, long MessageId)
         {
             // Layout read here: 24 filler bits, 8-bit resource ID, 16-bit length, then 24 filler
-            // bits and the message ID.
+            // bits and the message ID. The message gets its own table, popped by EndBlock.
+            CreateReferenceTable();
+
             SkipBits(24); //Filler
 
             long Number = DecodeNumber(8, true, false);
@@ -284,8 +286,8 @@ namespace Nokia.RD.MessageAPI.Base.BinaryCodec
         public void DecodeIsiHeader(long ResourceId, long MessageIdSize, long MessageId,
             long SubmessageIdSize, long SubmessageId)
         {
-            // Unlike the plain header overload this one opens a child table before reading, and it
-            // registers no PHONET_MESSAGE_LENGTH tag.
+            // Like the plain header overload this one opens a child table before reading and
+            // registers the PHONET_MESSAGE_LENGTH tag.
             CreateReferenceTable();
 
             SkipBits(24); //Filler
@@ -297,6 +299,7 @@ namespace Nokia.RD.MessageAPI.Base.BinaryCodec
             }
 
             Number = DecodeNumber(16, true, false);
+            AddReference("PHONET_MESSAGE_LENGTH", (binaryData.Length / 8 - PHONET_HEADER_SIZE));
             blockStarts.Push(binaryDataOffset);
             if (Number != binaryData.Length / 8 - PHONET_HEADER_SIZE)
             {

@@ -22,9 +22,17 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
             if (!Directory.Exists(cookieDirectory))
             {
                 Directory.CreateDirectory(cookieDirectory);
-                DirectorySecurity ds = Directory.GetAccessControl(cookieDirectory);
-                ds.AddAccessRule(new FileSystemAccessRule(EveryoneGroup, FileSystemRights.FullControl, AccessControlType.Allow));
-                Directory.SetAccessControl(cookieDirectory, ds);
+                try
+                {
+                    DirectorySecurity ds = Directory.GetAccessControl(cookieDirectory);
+                    ds.AddAccessRule(new FileSystemAccessRule(EveryoneGroup, FileSystemRights.FullControl, AccessControlType.Allow));
+                    Directory.SetAccessControl(cookieDirectory, ds);
+                }
+                catch (PlatformNotSupportedException ex)
+                {
+                    // Mono outside Windows has no access control lists: the folder keeps its file permissions.
+                    CareSuiteTracer<CookieManager>.WriteError(ex, "No access rules for " + cookieDirectory);
+                }
             }
         }
 
@@ -118,9 +126,17 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
                 File.SetCreationTime(fileName, DateTime.Now);
             }
 
-            var fSecurity = File.GetAccessControl(fileName);
-            fSecurity.AddAccessRule(new FileSystemAccessRule(EveryoneGroup, FileSystemRights.FullControl, AccessControlType.Allow));
-            File.SetAccessControl(fileName, fSecurity);
+            try
+            {
+                var fSecurity = File.GetAccessControl(fileName);
+                fSecurity.AddAccessRule(new FileSystemAccessRule(EveryoneGroup, FileSystemRights.FullControl, AccessControlType.Allow));
+                File.SetAccessControl(fileName, fSecurity);
+            }
+            catch (PlatformNotSupportedException ex)
+            {
+                // Mono outside Windows has no access control lists: the cookie keeps its file permissions.
+                CareSuiteTracer<CookieManager>.WriteError(ex, "No access rules for " + fileName);
+            }
         }
 
         private bool IsValid(string fileName)

@@ -44,7 +44,8 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
         public void ReadUserData()
         {
             WindowsIdentity.GetCurrent();
-            currentUserIdent = WindowsIdentity.GetCurrent(false);
+            // GetCurrent() gives the same identity as GetCurrent(false), which Mono does not implement.
+            currentUserIdent = WindowsIdentity.GetCurrent();
             if (currentUserIdent != null)
             {
                 currentUserPrincipal = new WindowsPrincipal(currentUserIdent);

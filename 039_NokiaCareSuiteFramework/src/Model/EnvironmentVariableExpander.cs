@@ -6,7 +6,8 @@ namespace Nokia.CareSuite.Framework.Model
 {
     /// <summary>
     /// Expands $(Name) in a path: a special folder name (e.g. CommonApplicationData), the
-    /// application's own NokiaCommonApplicationData folder, or an environment variable.
+    /// application's own NokiaCommonApplicationData folder, or an environment variable; an
+    /// environment variable of a folder's name takes the folder's place.
     /// </summary>
     public static class EnvironmentVariableExpander
     {
@@ -22,9 +23,17 @@ namespace Nokia.CareSuite.Framework.Model
 
         private static string Lookup(string name)
         {
+            // An environment variable of the folder's name moves the folder (e.g. under Mono,
+            // where CommonApplicationData is /usr/share).
+            string variable = Environment.GetEnvironmentVariable(name);
+            if (variable != null)
+            {
+                return variable;
+            }
+
             if (name == "NokiaCommonApplicationData")
             {
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Nokia");
+                return Path.Combine(Lookup("CommonApplicationData"), "Nokia");
             }
 
             Environment.SpecialFolder folder;
@@ -33,7 +42,7 @@ namespace Nokia.CareSuite.Framework.Model
                 return Environment.GetFolderPath(folder);
             }
 
-            return Environment.GetEnvironmentVariable(name);
+            return null;
         }
     }
 }

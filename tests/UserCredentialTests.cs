@@ -127,12 +127,13 @@ namespace ServiceTool.Tests
         [Fact]
         public void ProxyFileInTheLegacyFormatIsRead()
         {
-            File.WriteAllText(CredentialFolders.ProxyFile, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Proxy Mode=\"ManualProxy\">\n    <Address>legacy.test</Address>\n    <Port>8080</Port>\n</Proxy>\n");
+            File.WriteAllText(CredentialFolders.ProxyFile, "<Proxy Mode=\"ManualProxy\"><Address>legacy.test</Address><Port>8080</Port><UserName>old</UserName></Proxy>");
 
             var manager = new UserCredentialManager();
             ProxySettings read = manager.GetProxySettingsFromFile();
             Assert.Equal(ProxyMode.Manual, read.ProxyMode);
             Assert.Equal("legacy.test", read.Address);
+            Assert.Equal("old", read.UserName);
             Assert.Equal(new Uri("http://legacy.test:8080/"), manager.GetProxy().GetProxy(new Uri("http://server.test/")));
         }
     }

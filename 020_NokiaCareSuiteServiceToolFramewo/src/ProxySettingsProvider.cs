@@ -43,6 +43,8 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
             {
                 XmlReader xmlReader = XmlReader.Create(textReader);
                 
+                // ReadString leaves the reader on the end tag, so the next Read() finds the next
+                // element also in a file that is not indented.
                 while (xmlReader.Read())
                 {                   
                     switch (xmlReader.Name)
@@ -60,16 +62,16 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
 
                             break;
                         case "Address":
-                            proxySettings.Address = xmlReader.ReadElementContentAsString();
+                            proxySettings.Address = xmlReader.ReadString();
                             break;
                         case "Port":
-                            proxySettings.Port = xmlReader.ReadElementContentAsString();
+                            proxySettings.Port = xmlReader.ReadString();
                             break;
                         case "UserName":
-                            proxySettings.UserName = xmlReader.ReadElementContentAsString();
+                            proxySettings.UserName = xmlReader.ReadString();
                             break;
                         case "Password":
-                            proxySettings.Password = XOREncryptDecrypt.Decrypt(xmlReader.ReadElementContentAsString());
+                            proxySettings.Password = XOREncryptDecrypt.Decrypt(xmlReader.ReadString());
                             break;
                     }
                 }

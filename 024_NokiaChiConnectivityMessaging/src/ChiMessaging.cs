@@ -53,6 +53,44 @@ namespace Nokia.Chi.Connectivity.Messaging
             this.chiConnection = chiConnection;
         }
 
+        #region IInitializable METHODS
+
+        /// <summary>
+        /// Opens the message stream on the connection's FUSE messaging. Shared holders may all
+        /// call it; only the first call opens the stream.
+        /// </summary>
+        /// <exception cref="WrongConnectionTypeException">The connection is not a FUSE
+        /// connection.</exception>
+        public void Initialize()
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(Initialize), new object[0]);
+                return;
+            }
+
+            if (resourcesReleased)
+            {
+                throw new ObjectDisposedException(ToString());
+            }
+
+            if (initialized)
+            {
+                return;
+            }
+
+            m_ChiFuseConnection = chiConnection as IChiFuseConnection;
+            if (m_ChiFuseConnection == null)
+            {
+                throw new WrongConnectionTypeException(typeof(IChiFuseConnection).ToString());
+            }
+
+            messageStream = new MessageStream(m_ChiFuseConnection.GetDtlMessaging(), "Chi");
+            initialized = true;
+        }
+
+        #endregion
+
         #region IReleasable METHODS
 
         /// <summary>

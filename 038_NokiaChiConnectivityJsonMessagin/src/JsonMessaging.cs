@@ -37,8 +37,7 @@ namespace Nokia.Chi.Connectivity.JsonMessaging
         /// </summary>
         static int messageIdCounter = 1;
         /// <summary>
-        /// Nothing shown assigns this or trace. Every send path reads both, so something must set
-        /// them before the first call.
+        /// Both are set by Initialize, which must run before the first call.
         /// </summary>
         private MessageStream messageStream;
         private MarvinTraceSource trace;
@@ -72,6 +71,39 @@ namespace Nokia.Chi.Connectivity.JsonMessaging
             connectionId = chiConnection.GetConnectionId();
             this.chiConnection = chiConnection;
             jsonMessagingMutex = new JsonMessagingMutex(connectionId);
+        }
+
+        /// <summary>
+        /// Opens the message stream on the connection's FUSE messaging and starts the trace.
+        /// Shared holders may all call it; only the first call opens the stream.
+        /// </summary>
+        /// <exception cref="WrongConnectionTypeException">The connection is not a FUSE
+        /// connection.</exception>
+        public void Initialize()
+        {
+            if (this.resourcesReleased)
+            {
+                throw new ObjectDisposedException(this.ToString());
+            }
+
+            if (this.initialized)
+            {
+                return;
+            }
+
+            this.trace = new MarvinTraceSource(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
+            this.trace.TraceInformation("{0} called.", MethodBase.GetCurrentMethod().Name);
+
+            this.m_ChiFuseConnection = this.chiConnection as IChiFuseConnection;
+            if (this.m_ChiFuseConnection == null)
+            {
+                throw new WrongConnectionTypeException(typeof(IChiFuseConnection).ToString());
+            }
+
+            this.messageStream = new MessageStream(this.m_ChiFuseConnection.GetDtlMessaging(), "ChiJson");
+            // JSON replies are not ISI frames, so no object id filtering applies to them.
+            this.messageStream.SetObjectIdFilterState(false);
+            this.initialized = true;
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ using Nokia.Chi.Connectivity.FuseAdaptation;
 using Nokia.Marvin.Utilities;
 using FuseLib;
 
-namespace Nokia.Chi.Product.DeviceStartup
+namespace Nokia.Chi.Product.DeviceStartup.Fuse
 {
     //this class contains all the necessary connections.
     public class DeviceConnections
@@ -691,9 +691,9 @@ namespace Nokia.Chi.Product.DeviceStartup
                 dtlConnection.Detach();
                 // Releases the COM references held in the fields; afterwards both fields are null,
                 // so a repeated call does nothing.
-                Marshal.ReleaseComObject(identifier);
+                ChiFuseConnection.ReleaseComObject(identifier);
                 identifier = null;
-                Marshal.ReleaseComObject(dtlConnection);
+                ChiFuseConnection.ReleaseComObject(dtlConnection);
                 dtlConnection = null;
                 myChiFuseConnection.Release();
             }
@@ -707,9 +707,9 @@ namespace Nokia.Chi.Product.DeviceStartup
             {
                 dtlConnection.DisconnectFromMedia();
                 dtlConnection.Detach();
-                Marshal.ReleaseComObject(identifier);
+                ChiFuseConnection.ReleaseComObject(identifier);
                 identifier = null;
-                Marshal.ReleaseComObject(dtlConnection);
+                ChiFuseConnection.ReleaseComObject(dtlConnection);
                 dtlConnection = null;
                 chiFuseConnection.Release();
                 chiFuseConnection = null;

@@ -208,12 +208,16 @@ namespace Nokia.Chi.Connectivity.FuseAdaptation
         }
 
         /// <summary>
-        /// Helper method to release one COM object.
+        /// Helper method to release one COM object. A FUSE object that is a managed class (the
+        /// stand-in interop of stubs/) has no COM reference to release.
         /// </summary>
         /// <param name="o">COM object to release.</param>
         internal static void ReleaseComObject(object o)
         {
-            Marshal.ReleaseComObject(o);
+            if (Marshal.IsComObject(o))
+            {
+                Marshal.ReleaseComObject(o);
+            }
         }
 
         #region IDisposable Members

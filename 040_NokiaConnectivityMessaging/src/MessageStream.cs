@@ -19,6 +19,7 @@ namespace Nokia.Connectivity.Messaging
         private DtlMessaging dtlMessaging;
         private bool objectIdFilter = true;
         private byte? ownObjectId;
+        private string reservationKey;
 
         /// <summary>
         /// Creates a stream over a messaging object that is bound to a connection.
@@ -61,11 +62,6 @@ namespace Nokia.Connectivity.Messaging
         public TimeSpan ReceiveTimeout { get; set; }
 
         /// <summary>
-        /// Gets the reservation key given with <see cref="SetReservationKey"/>, null if none.
-        /// </summary>
-        public string ReservationKey { get; private set; }
-
-        /// <summary>
         /// Turns the object id filter on or off. While it is on (the default), an ISI message is
         /// taken in only if it is addressed to the object this stream last sent an ISI request
         /// from; other messages pass.
@@ -76,11 +72,12 @@ namespace Nokia.Connectivity.Messaging
         }
 
         /// <summary>
-        /// Sets the key this stream uses on a reserved connection.
+        /// Sets the key this stream sends with, so that it may send while the connection is
+        /// reserved with that key.
         /// </summary>
         public void SetReservationKey(string key)
         {
-            this.ReservationKey = key;
+            this.reservationKey = key;
         }
 
         /// <summary>
@@ -103,7 +100,8 @@ namespace Nokia.Connectivity.Messaging
             }
 
             byte[] contents = message.Contents;
-            Task sending = Task.Run(() => messaging.SendMessage(contents));
+            string key = this.reservationKey;
+            Task sending = Task.Run(() => messaging.SendMessage(contents, key));
             try
             {
                 if (!sending.Wait(this.SendTimeout))

@@ -122,5 +122,10 @@ namespace FuseLib
         internal SimulatedPhone Phone { get; private set; }
 
         internal PhoneChannel Channel { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the key of the exclusive reservation, null when the connection is free.
+        /// </summary>
+        internal string ReservedBy { get; set; }
     }
 }

@@ -31,6 +31,7 @@ namespace FuseLib
 
     /// <summary>
     /// The connections of the simulated phone named by the profile variable, when there is one.
+    /// The list changes only when another profile is named, and raises no events.
     /// </summary>
     public class ConnectionServices : IConnectionServices
     {

@@ -43,12 +43,11 @@ namespace FuseLib
     }
 
     /// <summary>
-    /// Tells whether a product is present on a connection.
+    /// Tells whether a product is present on a connection. The simulated phone is plugged in
+    /// for as long as its profile is the one named, so no presence change is ever raised.
     /// </summary>
     public class ProductPresence
     {
-        private readonly List<DtlConnectionIdentifier> registered = new List<DtlConnectionIdentifier>();
-
         /// <summary>
         /// Raised when a registered connection's product comes or goes.
         /// </summary>
@@ -74,9 +73,9 @@ namespace FuseLib
         /// </summary>
         public void RegisterToProductPresenceEvents(DtlConnectionIdentifier identifier)
         {
-            if (!this.registered.Contains(identifier))
+            if (identifier == null)
             {
-                this.registered.Add(identifier);
+                throw new ArgumentNullException("identifier");
             }
         }
     }

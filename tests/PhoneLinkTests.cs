@@ -62,6 +62,14 @@ namespace ServiceTool.Tests
             return information;
         }
 
+        private static IChiEnoSWInformation EnoSw(IChiConnection connection)
+        {
+            IChiEnoSWInformation enoSw = ChiEnoSWInformation.CreateInstance(connection);
+            enoSw.Initialize();
+            enoSw.ConfigureTimeout = TimeSpan.FromMilliseconds(300);
+            return enoSw;
+        }
+
         [Fact]
         public void DiscoveryOpensIsiAndJsonConnections()
         {
@@ -120,9 +128,7 @@ namespace ServiceTool.Tests
         public void EnoSwInformationIsReadAndWrittenOverJson()
         {
             DeviceConnections connections = Discover(Values);
-            IChiEnoSWInformation enoSw = ChiEnoSWInformation.CreateInstance(connections.ChiJsonConnection);
-            enoSw.Initialize();
-            enoSw.ConfigureTimeout = TimeSpan.FromMilliseconds(300);
+            IChiEnoSWInformation enoSw = EnoSw(connections.ChiJsonConnection);
 
             Assert.Equal("RM-1045", enoSw.GetTypeDesignator());
             Assert.Equal("356957061234567", enoSw.GetImei());
@@ -139,8 +145,7 @@ namespace ServiceTool.Tests
         public void PsnOfWrongLengthIsRefused()
         {
             DeviceConnections connections = Discover(Values);
-            IChiEnoSWInformation enoSw = ChiEnoSWInformation.CreateInstance(connections.ChiJsonConnection);
-            enoSw.Initialize();
+            IChiEnoSWInformation enoSw = EnoSw(connections.ChiJsonConnection);
 
             Assert.Throws<InvalidDataException>(() => Information(connections.ChiIsiConnection).WritePsn("AB12345678"));
             Assert.Throws<InvalidDataException>(() => enoSw.WritePsn("AB1234"));
@@ -162,8 +167,7 @@ namespace ServiceTool.Tests
             DeviceConnections connections = Discover(Values, "responding=\"false\"");
 
             Assert.Throws<TimeoutException>(() => Information(connections.ChiIsiConnection).GetPsn());
-            IChiEnoSWInformation enoSw = ChiEnoSWInformation.CreateInstance(connections.ChiJsonConnection);
-            enoSw.Initialize();
+            IChiEnoSWInformation enoSw = EnoSw(connections.ChiJsonConnection);
             Assert.Throws<TimeoutException>(() => enoSw.GetImei());
         }
 
@@ -171,8 +175,7 @@ namespace ServiceTool.Tests
         public void JsonErrorReplyReachesTheCaller()
         {
             DeviceConnections connections = Discover(Values.Replace("<Imei>356957061234567</Imei>", string.Empty));
-            IChiEnoSWInformation enoSw = ChiEnoSWInformation.CreateInstance(connections.ChiJsonConnection);
-            enoSw.Initialize();
+            IChiEnoSWInformation enoSw = EnoSw(connections.ChiJsonConnection);
 
             InvalidOperationException e = Assert.Throws<InvalidOperationException>(() => enoSw.GetImei());
             Assert.Contains("Error code: -32000", e.Message);

@@ -66,17 +66,17 @@ namespace Nokia.Chi
         }
 
         /// <summary>
-        /// Gets the most significant byte of a 16-bit word.
+        /// Gets the most significant byte of a 16-bit word (signed or unsigned).
         /// </summary>
-        public static byte MsOfWord(ushort word)
+        public static byte MsOfWord(int word)
         {
             return (byte)(word >> 8);
         }
 
         /// <summary>
-        /// Gets the least significant byte of a 16-bit word.
+        /// Gets the least significant byte of a 16-bit word (signed or unsigned).
         /// </summary>
-        public static byte LsOfWord(ushort word)
+        public static byte LsOfWord(int word)
         {
             return (byte)(word & 0xFF);
         }

@@ -62,6 +62,33 @@ namespace Nokia.Murzim.Connectivity.RawMessaging
             return CreateInstance<MurzimRawMessaging>(murzimConnection);
         }
 
+        /// <summary>
+        /// Opens the message stream over the connection's messaging, as MurzimMessaging does.
+        /// </summary>
+        public override void Initialize()
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(Initialize), new object[] { });
+                return;
+            }
+
+            if (Initialized)
+            {
+                return;
+            }
+
+            murzimFuseConnection = MurzimConnection as IMurzimFuseConnection;
+            if (murzimFuseConnection == null)
+            {
+                throw new WrongConnectionTypeException(typeof(IMurzimFuseConnection).ToString());
+            }
+
+            base.Initialize();
+            messageStream = new MessageStream(murzimFuseConnection.GetDtlMessaging(), "MurzimRaw");
+            messageStream.SetObjectIdFilterState(false);
+        }
+
         public void Send(byte[] request, TimeSpan timeSpan)
         {
             if (InvokeRequired)

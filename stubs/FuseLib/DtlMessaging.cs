@@ -13,7 +13,7 @@ namespace FuseLib
     /// <summary>
     /// Message transfer over one connection.
     /// </summary>
-    public class DtlMessaging : IDtlMessaging
+    public partial class DtlMessaging : IDtlMessaging
     {
         private DtlConnection connection;
 

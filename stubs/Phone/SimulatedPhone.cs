@@ -26,7 +26,7 @@ namespace Stubs.Phone
     /// One simulated phone: its profile state and one dispatcher per protocol. Answers are
     /// added per server (see the *Server classes beside this file) in <see cref="AddServers"/>.
     /// </summary>
-    public sealed class SimulatedPhone
+    public sealed partial class SimulatedPhone
     {
         /// <summary>
         /// Environment variable that names the profile file.
@@ -156,7 +156,7 @@ namespace Stubs.Phone
                     case PhoneChannel.Isi:
                         return this.isi.Dispatch(request);
                     case PhoneChannel.Json:
-                        return this.jsonRpc.Dispatch(request);
+                        return this.Uefi.Mode == PhoneMode.Os ? this.jsonRpc.Dispatch(request) : this.Uefi.Dispatch(request);
                     default:
                         return null;
                 }
@@ -178,6 +178,9 @@ namespace Stubs.Phone
             PhoneInfoServer.Register(this);
             MtcServer.Register(this);
             EnoSwServer.Register(this);
+            BootManagerServer.Register(this);
+            FlashAppServer.Register(this);
+            NvServer.Register(this);
         }
 
         private void AddConnection(PhoneChannel channel, string name)

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using Nokia.CareSuite.Framework.Diagnostics;
+
+namespace Nokia.CareSuite.Framework.Preferences
+{
+    /// <summary>
+    /// The application's preferences: the defaults shipped with the program, overridden by the
+    /// user's preferences file, which is written back on exit.
+    /// </summary>
+    public class ApplicationPreferencesManager : ComponentPreferencesManager
+    {
+        private readonly IEnumerable<XmlDocument> defaultPreferences;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ApplicationPreferencesManager"/> class.
+        /// </summary>
+        /// <param name="preferencesFile">The user's preferences file.</param>
+        /// <param name="defaultPreferences">The default preferences.</param>
+        public ApplicationPreferencesManager(string preferencesFile, IEnumerable<XmlDocument> defaultPreferences)
+        {
+            this.PreferencesFile = preferencesFile;
+            this.defaultPreferences = defaultPreferences;
+        }
+
+        /// <summary>
+        /// Gets the user's preferences file.
+        /// </summary>
+        public string PreferencesFile { get; private set; }
+
+        /// <summary>
+        /// Loads the default preferences, then the user's preferences file if there is one.
+        /// </summary>
+        public override void StartService()
+        {
+            foreach (XmlDocument document in this.defaultPreferences)
+            {
+                this.LoadPreferences(document);
+            }
+
+            if (File.Exists(this.PreferencesFile))
+            {
+                var document = new XmlDocument();
+                document.Load(this.PreferencesFile);
+                this.LoadPreferences(document);
+            }
+
+            base.StartService();
+        }
+
+        /// <summary>
+        /// Writes the preferences to the user's preferences file.
+        /// </summary>
+        public void SavePreferences()
+        {
+            CareSuiteTracer<ApplicationPreferencesManager>.WriteInformation("Saving preferences to {0}.", this.PreferencesFile);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(this.PreferencesFile)));
+            using (XmlWriter writer = XmlWriter.Create(this.PreferencesFile, new XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartElement("Preferences");
+                foreach (Preference preference in this.Preferences)
+                {
+                    preference.WriteTo(writer);
+                }
+
+                writer.WriteEndElement();
+            }
+        }
+    }
+}

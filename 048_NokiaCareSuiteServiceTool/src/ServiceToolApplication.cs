@@ -64,7 +64,7 @@ namespace Nokia.CareSuite.ServiceTool
             {
                 using (var application = new WindowsFormsApplication())
                 {
-                    application.AddModule(new SingleApplicationInstanceModule());
+                    application.AddModule(new SingleApplicationInstanceModule(typeof(ServiceToolApplication).Assembly));
                     if (!application.Create())
                     {
                         // Another instance runs and has taken over.
@@ -110,6 +110,17 @@ namespace Nokia.CareSuite.ServiceTool
             }
 
             return 0;
+        }
+
+        /// <summary>
+        /// Names the tool by this program's title, also when it is hosted without an entry
+        /// assembly.
+        /// </summary>
+        protected override void SetProductSupportToolName()
+        {
+            var title = (AssemblyTitleAttribute)Attribute.GetCustomAttribute(typeof(ServiceToolApplication).Assembly,
+                                                                             typeof(AssemblyTitleAttribute));
+            this.ProductSupportToolName = title.Title;
         }
 
         /// <summary>

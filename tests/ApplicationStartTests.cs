@@ -113,7 +113,7 @@ namespace ServiceTool.Tests
         public void StartOpensMainWindowWithPreferencesAndPlugInsAndSavesPreferencesOnExit()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", this.folder);
-            var application = new ServiceToolApplication();
+            var application = new RecordingApplication();
             Mainframe mainframe = null;
             string scanPath = null;
             Timer timer = Poll(() =>
@@ -139,6 +139,7 @@ namespace ServiceTool.Tests
 
             Assert.NotNull(mainframe);
             Assert.True(mainframe.IsDisposed);
+            Assert.Equal(new[] { "Starting services..." }, application.SplashMessages);
             Assert.Equal(".", scanPath);
             Assert.Equal("Service Tool - Phone Service Suite", mainframe.Text);
             string saved = File.ReadAllText(Path.Combine(application.UserDataFolder, "Preferences.xml"));
@@ -307,6 +308,18 @@ namespace ServiceTool.Tests
                 var ex = Assert.Throws<PlugInScanException>(() => mainframe.ScanPlugIns());
                 Assert.IsType<PlugInScanException>(ex.InnerException);
                 Assert.Contains("missing", ex.InnerException.Message);
+            }
+        }
+
+        // Records the progress shown on the splash form when the services start.
+        private class RecordingApplication : ServiceToolApplication
+        {
+            public readonly System.Collections.Generic.List<string> SplashMessages = new System.Collections.Generic.List<string>();
+
+            protected override void InitializeApplicationCore(CareSuiteApplicationContext appContext)
+            {
+                this.SplashMessages.Add(((SplashForm)appContext.MainForm).Message);
+                base.InitializeApplicationCore(appContext);
             }
         }
 

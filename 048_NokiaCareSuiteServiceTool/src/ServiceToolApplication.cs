@@ -105,6 +105,8 @@ namespace Nokia.CareSuite.ServiceTool
             }
             finally
             {
+                // The preferences were saved when the message loop ended.
+                Application.ApplicationExit -= this.OnApplicationExit;
                 Application.ThreadException -= exceptionManager.ThreadExceptionHandler;
                 AppDomain.CurrentDomain.UnhandledException -= exceptionManager.AppDomainExceptionHandler;
             }

@@ -50,7 +50,7 @@ namespace Nokia.CareSuite.WinForms.Controls
         public void SetMessage(string message)
         {
             this.messageLabel.Text = message;
-            this.messageLabel.Refresh();
+            this.Refresh();
         }
 
         /// <summary>

@@ -352,7 +352,7 @@ namespace Nokia.Chi.Product.Selftest
 
             isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
-            isiMessage.MessageId = (byte)SelftestApi.SelftestMessages.STEST_READ_TEST_NAMES_REQ;
+            isiMessage.MessageId = (byte)SelftestApi.MessageIds.ST_SELFTEST_NAMES_GET_REQ;
 
             isiMessage += (byte)0x00; //Transaction
             isiMessage += (byte)0x01;   //Filler
@@ -485,7 +485,7 @@ namespace Nokia.Chi.Product.Selftest
 
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
-            isiMessage.MessageId = (byte)SelftestApi.SelftestMessages.STEST_READ_TEST_RESULTS_REQ;
+            isiMessage.MessageId = (byte)SelftestApi.MessageIds.ST_RESULTS_GET_REQ;
 
             isiMessage += (byte)0x00; //Transaction
             isiMessage += (byte)0x01;   //Filler
@@ -582,7 +582,7 @@ namespace Nokia.Chi.Product.Selftest
 
             // The list action is rejected locally, without any message to the device, and returns
             // an empty array with the NotSupported code.
-            if (eAction == EnumSelfTestAction.eSelfTestList)
+            if (eAction == EnumSelfTestAction.eSelfTestActionListedTests)
             {
                 peResult = EnumSelfTestResultCode.eSelfTestResultCodeNotSupported;
                 return new int[0];
@@ -590,7 +590,7 @@ namespace Nokia.Chi.Product.Selftest
 
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
-            isiMessage.MessageId = (byte)SelftestApi.SelftestMessages.STEST_READ_TEST_IDS_REQ;
+            isiMessage.MessageId = (byte)SelftestApi.MessageIds.ST_SELFTEST_LIST_GET_REQ;
 
             isiMessage += (byte)eAction;
             isiMessage += (byte)0x00;
@@ -670,12 +670,12 @@ namespace Nokia.Chi.Product.Selftest
             // ReadListedTestNames.
             peResult = EnumSelfTestResultCode.eSelfTestResultCodeNotSupported;
 
-            if (eAction == EnumSelfTestAction.eSelfTestList)
+            if (eAction == EnumSelfTestAction.eSelfTestActionListedTests)
                 return new int[0];            
 
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
-            isiMessage.MessageId = (byte)SelftestApi.SelftestMessages.STEST_READ_TEST_NAMES_REQ;
+            isiMessage.MessageId = (byte)SelftestApi.MessageIds.ST_SELFTEST_NAMES_GET_REQ;
 
             isiMessage += (byte)eAction;
             isiMessage += (byte)0x00;
@@ -766,7 +766,7 @@ namespace Nokia.Chi.Product.Selftest
             
             Console.WriteLine("\r\nReadTestResult()");
             
-            if (eAction == EnumSelfTestAction.eSelfTestList)
+            if (eAction == EnumSelfTestAction.eSelfTestActionListedTests)
             {
                 peResult = EnumSelfTestResultCode.eSelfTestResultCodeNotSupported;
                 return new int[0];
@@ -774,7 +774,7 @@ namespace Nokia.Chi.Product.Selftest
             
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
-            isiMessage.MessageId = (byte)SelftestApi.SelftestMessages.STEST_READ_TEST_RESULTS_REQ;
+            isiMessage.MessageId = (byte)SelftestApi.MessageIds.ST_RESULTS_GET_REQ;
 
             isiMessage += (byte)eAction;
             isiMessage += (byte)0x00;
@@ -851,7 +851,7 @@ namespace Nokia.Chi.Product.Selftest
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
             isiMessage.MessageId =
-                (byte)SelftestApi.SelftestMessages.STEST_RUN_DETAILED_TEST_REQ;
+                (byte)SelftestApi.MessageIds.ST_DETAILED_RESULTS_GET_REQ;
 
             // Only the low byte of lIndex is sent.
             isiMessage += (byte)lIndex;
@@ -934,7 +934,7 @@ namespace Nokia.Chi.Product.Selftest
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
             isiMessage.MessageId =
-                (byte)SelftestApi.SelftestMessages.STEST_START_TEST_REQ;
+                (byte)SelftestApi.MessageIds.ST_RUN_REQ;
 
             isiMessage += (byte)0x00; //Transaction
             isiMessage += (byte)0x01;   //Filler
@@ -991,7 +991,7 @@ namespace Nokia.Chi.Product.Selftest
 
             EnumSelfTestResultCode result = EnumSelfTestResultCode.eSelfTestResultCodeNotSupported;
 
-            if (eAction == EnumSelfTestAction.eSelfTestList)
+            if (eAction == EnumSelfTestAction.eSelfTestActionListedTests)
             {
                 trace.TraceWarning("StartTests stopped because wrong action: " + eAction);
                 return result;
@@ -1000,7 +1000,7 @@ namespace Nokia.Chi.Product.Selftest
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
             isiMessage.MessageId =
-                (byte)SelftestApi.SelftestMessages.STEST_START_TEST_REQ;
+                (byte)SelftestApi.MessageIds.ST_RUN_REQ;
 
             isiMessage += (byte)eAction;
             isiMessage += (byte)0x00;
@@ -1094,7 +1094,7 @@ namespace Nokia.Chi.Product.Selftest
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
             isiMessage.MessageId = 
-                (byte)SelftestApi.SelftestMessages.STEST_READ_EXT_DET_TEST_RESULTS_REQ;
+                (byte)SelftestApi.MessageIds.ST_SELFTEST_EXTENDED_REQ;
 
             isiMessage += (byte)0x00; //Transaction
             // The second byte here carries the executeTest flag, where the other listed requests
@@ -1436,7 +1436,7 @@ namespace Nokia.Chi.Product.Selftest
             NokiaConnectivityMessaging.Messages.IsiMessage isiMessage = new NokiaConnectivityMessaging.Messages.IsiMessage();
             isiMessage.Resource = SelftestApi.SelftestResource.ResourceId;
             isiMessage.MessageId =
-                (byte)SelftestApi.SelftestMessages.STEST_READ_DET_SELFTEST_DESC_REQ;
+                (byte)SelftestApi.MessageIds.ST_SELFTEST_EXTENDED_NAMES_GET_REQ;
 
             // This request carries only the low byte of stID, with no transaction or filler bytes.
             isiMessage += (byte)stID;
@@ -1500,7 +1500,7 @@ namespace Nokia.Chi.Product.Selftest
                 trace.TraceInformation("Sub Block ID: {0} under handling", sbId);
                 switch ((SelftestApi.SubblockIds)sbId)
                 {
-                    case SelftestApi.SubblockIds.SELFTEST_DESCSB_DESC:
+                    case SelftestApi.SubblockIds.ST_SB_SELFTEST_FRIENDLY_NAME:
 
                         short friendlyNameLen = isiResponse[tmpIndex++];
                         bData = new byte[friendlyNameLen];
@@ -1513,7 +1513,7 @@ namespace Nokia.Chi.Product.Selftest
                       
                         break;
 
-                    case SelftestApi.SubblockIds.SELFTEST_DESCSB_LONG_DESCRIPTION:
+                    case SelftestApi.SubblockIds.ST_SB_SELFTEST_DEFINITION_DESCRIPTION:
 
                         tmpIndex++;
                         short descLen = HelperFunctions.MsLsToWord(isiResponse[tmpIndex], isiResponse[tmpIndex + 1]);
@@ -1525,7 +1525,7 @@ namespace Nokia.Chi.Product.Selftest
 
                         break;
 
-                    case SelftestApi.SubblockIds.SELFTEST_DESCSB_METHOD_DESCRIPTION:
+                    case SelftestApi.SubblockIds.ST_SB_SELFTEST_METHOD_DESCRIPTION:
 
                         tmpIndex++;
                         short methDescLen = HelperFunctions.MsLsToWord(isiResponse[tmpIndex], isiResponse[tmpIndex + 1]);
@@ -1537,7 +1537,7 @@ namespace Nokia.Chi.Product.Selftest
 
                         break;
 
-                    case SelftestApi.SubblockIds.SELFTEST_DESCSB_EXT_DESCRIPTION:
+                    case SelftestApi.SubblockIds.ST_SB_SELFTEST_DETAILED_RESPONSE_DESCRIPTION:
 
                         tmpIndex++;
                         short extDescLen = HelperFunctions.MsLsToWord(isiResponse[tmpIndex], isiResponse[tmpIndex + 1]);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using MessageAPI.Selftest;
 using System.Globalization;
 namespace Nokia.Chi.Product.Selftest
 {
@@ -442,7 +441,7 @@ namespace Nokia.Chi.Product.Selftest
                     // any new result code is reported as a failure.
                     testedStatus = TestedStatus.NOT_TESTED;
 
-                    if (stItem.Result == MessageAPI.Selftest.EnumSelfTestResultCode.eSelfTestResultCodePass)
+                    if (stItem.Result == EnumSelfTestResultCode.eSelfTestResultCodeOk)
                         testedStatus = TestedStatus.PASS;
                     else if (stItem.Result == EnumSelfTestResultCode.eSelfTestResultCodeNotSupported ||
                                         stItem.Result == EnumSelfTestResultCode.eSelfTestResultCodeNotExecuted)

@@ -1,6 +1,5 @@
 using Nokia.Chi.Connectivity;
 using Nokia.Chi.Connectivity.Messaging;
-using Nokia.Connectivity.MessagingU;
 using Nokia.Connectivity.Messaging.Messages;
 using Nokia.Marvin.Utilities;
 using Nokia.RD.MessageAPI.SosTest;

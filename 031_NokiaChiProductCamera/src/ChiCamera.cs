@@ -9,7 +9,6 @@ namespace Nokia.Chi.Product.Camera
     using System.Threading;
     using Nokia.Chi.Connectivity;
     using Nokia.Chi.Connectivity.Messaging;
-    using Nokia.Chi.Connectivity.Messaging.Exceptions;
     using Nokia.Connectivity.Messaging.Messages;
     using Nokia.Marvin.Utilities;
     using Nokia.RD.MessageAPI.SosTest;
@@ -525,18 +524,15 @@ namespace Nokia.Chi.Product.Camera
                         this.trace.TraceInformation("First time, to get the first response.");
                         isiResponse = this.iChiMessaging.Wait(new TimeSpan(this.myTimeout));
                         HelperFunctions.IsiMsgtoConsole(isiResponse, false);
-                        // Bytes 10..13 hold the starting address of this part. Summing them into
-                        // resp_data_lenth and comparing with the previous part's length only
-                        // matches while every earlier address was zero. For example, parts of 1000
-                        // bytes at addresses 0 and 1000 give 0+1000 = 1000, which equals the first
-                        // part's length, but a third part at 2000 gives 3000 against 1000 and
-                        // throws.
-                        resp_data_lenth += HelperFunctions.fourBytesToInt32(isiResponse.IsiData[10], isiResponse.IsiData[11], isiResponse.IsiData[12], isiResponse.IsiData[13]);
+                        // Bytes 10..13 hold the starting address of this part, which must equal
+                        // the amount received so far. For example, parts of 1000 bytes start at
+                        // addresses 0, 1000 and 2000.
+                        resp_data_lenth = HelperFunctions.fourBytesToInt32(isiResponse.IsiData[10], isiResponse.IsiData[11], isiResponse.IsiData[12], isiResponse.IsiData[13]);
 
-                        if (resp_data_lenth != transferedLenth)
+                        if (resp_data_lenth != totalLenth)
                         {
-                            this.trace.TraceError("Camera: Some of image data was not received. Received data amount: " + transferedLenth + " Starting address: " + resp_data_lenth);
-                            throw new InvalidDataException("Camera: Some of image data was not received. Received data amount: " + transferedLenth + " Starting address: " + resp_data_lenth);
+                            this.trace.TraceError("Camera: Some of image data was not received. Received data amount: " + totalLenth + " Starting address: " + resp_data_lenth);
+                            throw new InvalidDataException("Camera: Some of image data was not received. Received data amount: " + totalLenth + " Starting address: " + resp_data_lenth);
                         }
                     }
 

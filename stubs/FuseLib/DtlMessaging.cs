@@ -2,6 +2,7 @@
 // (FuseLib interop): sends frames over a connection to the simulated phone and delivers its
 // replies. It implements 035's [ComImport] IDtlMessaging as a managed class.
 using System;
+using System.Collections.Generic;
 
 namespace FuseLib
 {
@@ -85,11 +86,14 @@ namespace FuseLib
                 throw new InvalidOperationException("The connection is reserved by another client.");
             }
 
-            byte[] reply = identifier.Phone.Handle(identifier.Channel, message);
+            IList<byte[]> replies = identifier.Phone.Handle(identifier.Channel, message);
             DtlMessageReceivedEventHandler handler = this.OnMessageReceived;
-            if (reply != null && handler != null)
+            if (replies != null && handler != null)
             {
-                handler(reply);
+                foreach (byte[] reply in replies)
+                {
+                    handler(reply);
+                }
             }
         }
 

@@ -29,6 +29,12 @@ namespace Stubs.Phone
 
         /// <summary>Gets the reply's data, after the message id.</summary>
         public byte[] Data { get; private set; }
+
+        /// <summary>
+        /// Gets the messages the phone sends right after this reply, in order (e.g. the further
+        /// parts of a transfer); the PC takes them without asking.
+        /// </summary>
+        public IList<IsiReply> Following { get; } = new List<IsiReply>();
     }
 
     /// <summary>
@@ -57,9 +63,10 @@ namespace Stubs.Phone
         }
 
         /// <summary>
-        /// Answers a frame; a frame too short to be ISI gets no reply.
+        /// Answers a frame with the reply frame and the frames that follow it; a frame too short
+        /// to be ISI gets no reply.
         /// </summary>
-        internal byte[] Dispatch(byte[] frame)
+        internal IList<byte[]> Dispatch(byte[] frame)
         {
             if (frame.Length < DataOffset)
             {
@@ -85,11 +92,25 @@ namespace Stubs.Phone
                 reply = new IsiReply(CommonMessage, new byte[] { CommServiceNotIdentified, messageId, 0, data.Length > 0 ? data[0] : (byte)0 });
             }
 
+            List<byte[]> frames = new List<byte[]> { Frame(frame, reply) };
+            foreach (IsiReply next in reply.Following)
+            {
+                frames.Add(Frame(frame, next));
+            }
+
+            return frames;
+        }
+
+        /// <summary>
+        /// Builds the frame of a reply to a request frame.
+        /// </summary>
+        private static byte[] Frame(byte[] frame, IsiReply reply)
+        {
             List<byte> answer = new List<byte>(DataOffset + reply.Data.Length);
             answer.Add(frame[0]);
             answer.Add(frame[2]);
             answer.Add(frame[1]);
-            answer.Add(resource);
+            answer.Add(frame[3]);
             int rest = 4 + reply.Data.Length;
             answer.Add((byte)(rest >> 8));
             answer.Add((byte)rest);

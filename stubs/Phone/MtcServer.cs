@@ -16,7 +16,7 @@ namespace Stubs.Phone
         private const byte StateQueryResp = 101;
 
         /// <summary>MTC state numbers by mode name.</summary>
-        private static readonly Dictionary<string, byte> Modes = new Dictionary<string, byte>(StringComparer.OrdinalIgnoreCase)
+        internal static readonly Dictionary<string, byte> Modes = new Dictionary<string, byte>(StringComparer.OrdinalIgnoreCase)
         {
             { "PowerOff", 0 },
             { "Normal", 1 },

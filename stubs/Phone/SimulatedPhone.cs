@@ -55,6 +55,7 @@ namespace Stubs.Phone
             this.Port = int.Parse(Attribute(root, "port", "1"));
             this.Responding = bool.Parse(Attribute(root, "responding", "true"));
             this.State = new PhoneState();
+            this.Profile = root;
             foreach (XmlNode node in root.ChildNodes)
             {
                 if (node.NodeType == XmlNodeType.Element)
@@ -119,6 +120,11 @@ namespace Stubs.Phone
         public PhoneState State { get; private set; }
 
         /// <summary>
+        /// Gets the profile's root element, for servers that read lists of entries from it.
+        /// </summary>
+        public XmlElement Profile { get; private set; }
+
+        /// <summary>
         /// Gets the ISI answers, by resource and message id.
         /// </summary>
         public IsiDispatcher Isi
@@ -140,9 +146,9 @@ namespace Stubs.Phone
         }
 
         /// <summary>
-        /// Handles one message from the PC and gives the reply, null for none.
+        /// Handles one message from the PC and gives the replies in order, null for none.
         /// </summary>
-        internal byte[] Handle(PhoneChannel channel, byte[] request)
+        internal IList<byte[]> Handle(PhoneChannel channel, byte[] request)
         {
             if (!this.Responding)
             {
@@ -156,7 +162,7 @@ namespace Stubs.Phone
                     case PhoneChannel.Isi:
                         return this.isi.Dispatch(request);
                     case PhoneChannel.Json:
-                        return this.jsonRpc.Dispatch(request);
+                        return new[] { this.jsonRpc.Dispatch(request) };
                     default:
                         return null;
                 }
@@ -178,6 +184,13 @@ namespace Stubs.Phone
             PhoneInfoServer.Register(this);
             MtcServer.Register(this);
             EnoSwServer.Register(this);
+            ChargingServer.Register(this);
+            SelftestServer.Register(this);
+            UserInterfaceServer.Register(this);
+            ConnectionsServer.Register(this);
+            SimServer.Register(this);
+            DeviceControlServer.Register(this);
+            CameraServer.Register(this);
         }
 
         private void AddConnection(PhoneChannel channel, string name)

@@ -82,22 +82,6 @@ namespace Nokia.Chi
         }
 
         /// <summary>
-        /// Gets the most significant byte of a signed 16-bit word.
-        /// </summary>
-        public static byte MsOfWord(short word)
-        {
-            return MsOfWord((ushort)word);
-        }
-
-        /// <summary>
-        /// Gets the least significant byte of a signed 16-bit word.
-        /// </summary>
-        public static byte LsOfWord(short word)
-        {
-            return LsOfWord((ushort)word);
-        }
-
-        /// <summary>
         /// Gets the highest byte of a 32-bit word.
         /// </summary>
         public static byte HiByteOfDWord(uint dword)

@@ -1,8 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Nokia.Marvin.ComponentModel;
-using Nokia.Marvin.ErrorHandling;
-using Nokia.Marvin.RPC;
 using Nokia.Marvin.Utilities;
 using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
 using Nokia.NtaBlockLibrary;

@@ -178,6 +178,7 @@ namespace Stubs.Phone
             PhoneInfoServer.Register(this);
             MtcServer.Register(this);
             EnoSwServer.Register(this);
+            NtaServer.Register(this);
         }
 
         private void AddConnection(PhoneChannel channel, string name)

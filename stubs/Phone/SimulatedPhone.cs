@@ -195,6 +195,7 @@ namespace Stubs.Phone
             SimServer.Register(this);
             DeviceControlServer.Register(this);
             CameraServer.Register(this);
+            NtaServer.Register(this);
         }
 
         private void AddConnection(PhoneChannel channel, string name)

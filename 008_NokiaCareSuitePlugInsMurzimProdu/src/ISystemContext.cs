@@ -1,6 +1,6 @@
 using System;
 
-namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
+namespace Nokia.CareSuite.PlugIns
 {
     /// <summary>
     /// Wraps the thread pool and clipboard so they can be replaced in tests.

@@ -1,4 +1,4 @@
-namespace Nokia.CareSuite.PlugIns.WezenCdmaProductInfo
+namespace Nokia.CareSuite.PlugIns
 {
     using System;
     using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System;
 
-namespace Nokia.CareSuite.PlugIns.MurzimProductMode
+namespace Nokia.CareSuite.PlugIns
 {
     /// <summary>
     /// Represents the result of an worker dialog.

@@ -1,5 +1,5 @@
 using System;
-using Nokia.CareSuite.Plugins;
+using Nokia.CareSuite.PlugIns;
 using Nokia.CareSuite.ProductAdaptation;
 
 namespace Nokia.CareSuite.PlugIns.WezenCdmaProductInfo

@@ -1,0 +1,168 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Nokia.CareSuite.ProductAdaptation;
+using Nokia.CareSuite.ProductModeManagement;
+
+namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
+{
+    /// <summary>
+    /// A modal progress dialog that runs one product mode job on a background worker and closes
+    /// when it is done; Error or Result then tell the outcome.
+    /// </summary>
+    internal abstract class ProductModeWorkerDialog : Form
+    {
+        private readonly BackgroundWorker worker;
+        private Label messageLabel;
+        private ProgressBar progressBar;
+
+        protected ProductModeWorkerDialog(string message)
+        {
+            this.InitializeComponent();
+            this.messageLabel.Text = message;
+            this.worker = new BackgroundWorker();
+            this.worker.DoWork += (sender, e) => this.OnDoWork(e);
+            this.worker.RunWorkerCompleted += (sender, e) => this.OnRunWorkerCompleted(e);
+        }
+
+        /// <summary>
+        /// Gets or sets the error of the job; null when it succeeded.
+        /// </summary>
+        public Exception Error { get; set; }
+
+        /// <summary>
+        /// Gets or sets the product mode the job ended with.
+        /// </summary>
+        public PapiProductMode Result { get; set; }
+
+        /// <summary>
+        /// Starts the job on the background worker.
+        /// </summary>
+        public void RunWorkerAsync()
+        {
+            this.worker.RunWorkerAsync();
+        }
+
+        protected abstract void OnDoWork(DoWorkEventArgs e);
+
+        protected abstract void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e);
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                this.worker.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.messageLabel = new Label();
+            this.progressBar = new ProgressBar();
+            this.SuspendLayout();
+            // 
+            // messageLabel
+            // 
+            this.messageLabel.AutoSize = true;
+            this.messageLabel.Location = new Point(12, 12);
+            this.messageLabel.Name = "messageLabel";
+            // 
+            // progressBar
+            // 
+            this.progressBar.Location = new Point(12, 36);
+            this.progressBar.Name = "progressBar";
+            this.progressBar.Size = new Size(260, 18);
+            this.progressBar.Style = ProgressBarStyle.Marquee;
+            // 
+            // ProductModeWorkerDialog
+            // 
+            this.ClientSize = new Size(284, 66);
+            this.ControlBox = false;
+            this.Controls.Add(this.messageLabel);
+            this.Controls.Add(this.progressBar);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Product Mode";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+
+    /// <summary>
+    /// Reads the product's mode.
+    /// </summary>
+    internal sealed class ProductModeRetrievalWorkerDialog : ProductModeWorkerDialog, IProductModeRetrievalWorkerDialogView
+    {
+        private ProductModeRetrievalWorkerDialogPresenter presenter;
+
+        public ProductModeRetrievalWorkerDialog()
+            : base("Reading the product mode...")
+        {
+        }
+
+        /// <summary>
+        /// Prepares the dialog; the job starts when the dialog is shown.
+        /// </summary>
+        public void Initialize(IPapiProductModeManager productModeManager)
+        {
+            this.presenter = new ProductModeRetrievalWorkerDialogPresenter(this, new ProductModeRetrievalWorkerDialogModel(productModeManager));
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            this.presenter.OnShown();
+        }
+
+        protected override void OnDoWork(DoWorkEventArgs e)
+        {
+            this.presenter.OnDoWork(e);
+        }
+
+        protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
+        {
+            this.presenter.OnRunWorkerCompleted(e);
+        }
+    }
+
+    /// <summary>
+    /// Changes the product's mode.
+    /// </summary>
+    internal sealed class ProductModeChangeWorkerDialog : ProductModeWorkerDialog, IProductModeChangeWorkerDialogView
+    {
+        private ProductModeChangeWorkerDialogPresenter presenter;
+
+        public ProductModeChangeWorkerDialog()
+            : base("Changing the product mode...")
+        {
+        }
+
+        /// <summary>
+        /// Prepares the dialog; the job starts when the dialog is shown.
+        /// </summary>
+        public void Initialize(IPapiProductModeManager productModeManager, IPapi papi, PapiProductMode targetProductMode)
+        {
+            this.presenter = new ProductModeChangeWorkerDialogPresenter(this, new ProductModeChangeWorkerDialogModel(productModeManager, papi, targetProductMode));
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            this.presenter.OnShown();
+        }
+
+        protected override void OnDoWork(DoWorkEventArgs e)
+        {
+            this.presenter.OnDoWork(e);
+        }
+
+        protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
+        {
+            this.presenter.OnRunWorkerCompleted(e);
+        }
+    }
+}

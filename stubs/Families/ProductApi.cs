@@ -52,7 +52,14 @@ namespace Nokia.ProductApi.Product
             this.connectionId = connectionId;
         }
 
-        public IProductInformation ProductInformation { get { return this; } }
+        public IProductInformation ProductInformation
+        {
+            get
+            {
+                this.CheckConnected();
+                return this;
+            }
+        }
 
         public ITaFramework TaFramework { get { return this; } }
 
@@ -87,7 +94,8 @@ namespace Nokia.ProductApi.Product
             }
 
             this.Read(PhoneValues.DeviceState);
-            SimulatedPhoneAccess.SetValue("Mode", productMode.ToString().Substring(2));
+            SimulatedPhoneAccess.SetValue(PhoneValues.DeviceState, productMode.ToString().Substring(2));
+            SimulatedPhoneAccess.SetValue(PhoneValues.TargetState, productMode.ToString().Substring(2));
         }
 
         /// <summary>
@@ -153,12 +161,17 @@ namespace Nokia.ProductApi.Product
             return numbers;
         }
 
-        private string Read(string name)
+        private void CheckConnected()
         {
             if (!SimulatedPhoneAccess.IsConnected(this.connectionId, "Papi"))
             {
                 throw new COMException("No product on connection " + this.connectionId + ".", ProductNotConnected);
             }
+        }
+
+        private string Read(string name)
+        {
+            this.CheckConnected();
 
             string value = SimulatedPhoneAccess.GetValue(name);
             if (value == null)

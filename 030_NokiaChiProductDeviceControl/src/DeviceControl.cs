@@ -1,7 +1,6 @@
 using System;
 using Nokia.Chi.Connectivity;
 using Nokia.Chi.Connectivity.Messaging;
-using Nokia.Chi.Framework;
 
 namespace Nokia.Chi.Product.DeviceControl
 {

@@ -4,7 +4,7 @@ using System.Diagnostics;
 namespace Nokia.CareSuite.Diagnostics
 {
     /// <summary>
-    /// Writes the exceptions met by the type T to a trace source named after that type.
+    /// Writes the plug-ins' traces of the type T to a trace source named after that type.
     /// </summary>
     /// <typeparam name="T">The type that traces.</typeparam>
     public static class Tracer<T>
@@ -12,7 +12,7 @@ namespace Nokia.CareSuite.Diagnostics
         private static readonly TraceSource Source = new TraceSource(typeof(T).FullName, SourceLevels.All);
 
         /// <summary>
-        /// Writes an exception as an error.
+        /// Writes an error trace of the exception.
         /// </summary>
         /// <param name="exception">The exception.</param>
         public static void WriteError(Exception exception)
@@ -21,7 +21,7 @@ namespace Nokia.CareSuite.Diagnostics
         }
 
         /// <summary>
-        /// Writes an exception as a warning.
+        /// Writes a warning trace of the exception.
         /// </summary>
         /// <param name="exception">The exception.</param>
         public static void WriteWarning(Exception exception)

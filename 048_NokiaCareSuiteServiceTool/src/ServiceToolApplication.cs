@@ -98,6 +98,12 @@ namespace Nokia.CareSuite.ServiceTool
                         }
                     }
 
+                    string family = ConnectedProduct.Register(this.ApplicationContext.ApplicationCore.ServiceManager);
+                    if (family != null)
+                    {
+                        mainframe.ShowFeatureViews(family);
+                    }
+
                     this.ApplicationContext.MainForm = mainframe;
                     splash.Close();
                     application.Run(this.ApplicationContext);

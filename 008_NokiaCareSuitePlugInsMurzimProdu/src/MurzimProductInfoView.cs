@@ -4,7 +4,6 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Forms;
-    using Nokia.CareSuite.Diagnostics.PlugInFramework;
     using Nokia.CareSuite.PlugIns.Policy;
     using Nokia.CareSuite.PlugIns.ProductSoftwareStatus;
     using Nokia.CareSuite.Preferences;

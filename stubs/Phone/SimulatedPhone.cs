@@ -181,6 +181,7 @@ namespace Stubs.Phone
             BootManagerServer.Register(this);
             FlashAppServer.Register(this);
             NvServer.Register(this);
+            MurzimOsServer.Register(this);
         }
 
         private void AddConnection(PhoneChannel channel, string name)

@@ -1,18 +1,19 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using Nokia.CareSuite.PlugIns;
+using System;
+using Nokia.CareSuite.Framework.Service;
 using Nokia.CareSuite.PlugIns.MurzimProductInfo;
 using Nokia.CareSuite.PlugIns.MurzimProductMode;
 using Nokia.CareSuite.PlugIns.Policy;
-using Nokia.CareSuite.PlugIns.PolicyForInternal;
 using Nokia.CareSuite.PlugIns.ProductSoftwareStatus;
+using Nokia.CareSuite.PlugIns;
 using Nokia.CareSuite.Preferences;
 using Nokia.CareSuite.ProductAdaptation;
 using Nokia.CareSuite.Reporting.ActionReporting;
+using Nokia.CareSuite.ServiceTool;
 using Nokia.CareSuite.UI.Controls.Plugin;
 using Nokia.Chi.Product.DeviceStartup.Fuse;
 using Nokia.Murzim.Connectivity.FuseAdaptation;
@@ -64,7 +65,7 @@ namespace ServiceTool.Tests
 
             using (var form = new Form())
             {
-                DataGridView grid = ShowProductInfo(form, product, new DisplayPolicy(), 9);
+                DataGridView grid = ShowProductInfo(form, product, null, 9);
 
                 Dictionary<string, string> rows = grid.Rows.Cast<DataGridViewRow>().ToDictionary(row => (string)row.Cells[1].Value, row => (string)row.Cells[2].Value);
                 Assert.Equal("RM-940", rows["Type designator"]);
@@ -84,7 +85,7 @@ namespace ServiceTool.Tests
 
             using (var form = new Form())
             {
-                DataGridView grid = ShowProductInfo(form, product, new DisplayPolicy(), 7);
+                DataGridView grid = ShowProductInfo(form, product, null, 7);
 
                 Dictionary<string, string> rows = grid.Rows.Cast<DataGridViewRow>().ToDictionary(row => (string)row.Cells[1].Value, row => (string)row.Cells[2].Value);
                 Assert.Equal("RM-940", rows["Type designator"]);
@@ -102,7 +103,7 @@ namespace ServiceTool.Tests
 
             using (var form = new Form())
             {
-                DataGridView grid = ShowProductInfo(form, product, showFailures ? (IDisplayPolicy)new DisplayPolicy() : new NoFailuresShown(), showFailures ? 9 : 8);
+                DataGridView grid = ShowProductInfo(form, product, showFailures ? null : new NoFailuresShown(), showFailures ? 9 : 8);
 
                 DataGridViewRow failed = grid.Rows.Cast<DataGridViewRow>().SingleOrDefault(row => (string)row.Cells[1].Value == "Module Code");
                 Assert.Equal(showFailures, grid.Columns[0].Visible);
@@ -178,12 +179,21 @@ namespace ServiceTool.Tests
         }
 
         /// <summary>
-        /// Shows the product info view in the form, expands its basic section and waits until the
-        /// read has filled in the given number of rows.
+        /// Shows the product info view, created with the services the program offers (the display
+        /// policy composed with MEF unless another is given), in the form, expands its basic
+        /// section and waits until the read has filled in the given number of rows.
         /// </summary>
         private static DataGridView ShowProductInfo(Form form, MurzimProduct product, IDisplayPolicy displayPolicy, int rowCount)
         {
-            var view = new MurzimProductInfoView(product.Ncsd, product.Label, new UserPreferences(), new ActionReporter(), new SoftwareStatusService(), displayPolicy);
+            var services = new ServiceManager();
+            ProductConnector.AddPlugInServices(services);
+            var view = new MurzimProductInfoView(
+                product.Ncsd,
+                product.Label,
+                services.GetService<IPreferences>(),
+                services.GetService<IActionReporting>(),
+                services.GetService<IProductSoftwareStatus>(),
+                displayPolicy ?? services.GetService<IDisplayPolicy>());
             form.Controls.Add(view);
             form.Show();
             ((IActivatable)view).Activate();

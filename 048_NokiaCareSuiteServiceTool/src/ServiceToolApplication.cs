@@ -98,6 +98,9 @@ namespace Nokia.CareSuite.ServiceTool
                         }
                     }
 
+                    this.ReportStartupProgress("Connecting the phone...");
+                    ProductConnector.ConnectProduct(mainframe, this.ApplicationContext.ApplicationCore.ServiceManager);
+
                     this.ApplicationContext.MainForm = mainframe;
                     splash.Close();
                     application.Run(this.ApplicationContext);
@@ -140,6 +143,7 @@ namespace Nokia.CareSuite.ServiceTool
             core.ServiceManager.AddService(preferencesManager);
             core.ServiceManager.AddService(new PlugInManager());
             core.ServiceManager.AddService(systemInformationController);
+            ProductConnector.AddPlugInServices(core.ServiceManager);
             exceptionService.StartService();
             preferencesManager.StartService();
             UntrappedExceptionManager.Instance().SetSystemInformationController(systemInformationController);

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Nokia.CareSuite.UI.Controls
 {
     /// <summary>
-    /// A flat button of the tool's look; with <see cref="ImageDocked"/> its image fills the button
+    /// A flat, thinly framed button of the tool's look; with <see cref="ImageDocked"/> its image fills the button
     /// face instead of sitting beside the text.
     /// </summary>
     public class CareSuiteButton : Button
@@ -17,7 +17,7 @@ namespace Nokia.CareSuite.UI.Controls
         public CareSuiteButton()
         {
             this.FlatStyle = FlatStyle.Flat;
-            this.FlatAppearance.BorderSize = 0;
+            this.FlatAppearance.BorderSize = 1;
         }
 
         /// <summary>

@@ -1,15 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using System;
 using Nokia.CareSuite.Framework.Service;
+using Nokia.CareSuite.PlugIns;
 using Nokia.CareSuite.PlugIns.MurzimProductInfo;
 using Nokia.CareSuite.PlugIns.MurzimProductMode;
 using Nokia.CareSuite.PlugIns.Policy;
 using Nokia.CareSuite.PlugIns.ProductSoftwareStatus;
-using Nokia.CareSuite.PlugIns;
 using Nokia.CareSuite.Preferences;
 using Nokia.CareSuite.ProductAdaptation;
 using Nokia.CareSuite.Reporting.ActionReporting;

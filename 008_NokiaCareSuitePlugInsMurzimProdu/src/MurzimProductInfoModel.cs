@@ -31,6 +31,11 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
         private readonly IMurzimProductInfoReader reader;
 
         /// <summary>
+        /// The state last told, as connected and ready; both adaptations tell of one change.
+        /// </summary>
+        private Tuple<bool, bool> lastState;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="MurzimProductInfoModel"/> class.
         /// </summary>
         public MurzimProductInfoModel(IMurzimNcsd murzimNcsd, IMurzimLabel murzimLabel, IPreferences preferences, IActionReporting reporting, IProductSoftwareStatus productSoftwareStatus, IDisplayPolicy displayPolicy)
@@ -203,6 +208,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
         {
             bool connected = this.IsProductConnected;
             bool ready = this.IsReady;
+            this.lastState = Tuple.Create(connected, ready);
             Raise(this.ProductStateChanged, new ProductStateChangedEventArgs(connected, ready));
             if (connected && ready && this.GetReadBasicProductInfoAutomatically())
             {
@@ -212,7 +218,10 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
 
         private void HandleStateChanged(object sender, ProductStateChangedEventArgs e)
         {
-            this.OnProductStateChanged();
+            if (!Tuple.Create(this.IsProductConnected, this.IsReady).Equals(this.lastState))
+            {
+                this.OnProductStateChanged();
+            }
         }
 
         private void HandleSoftwareStatusChanged(object sender, EventArgs e)

@@ -35,6 +35,11 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductMode
         private OperatingMode? pendingProductMode;
 
         /// <summary>
+        /// The adaptations' state last seen; each adaptation tells of one change of the phone.
+        /// </summary>
+        private Tuple<bool, bool, bool, bool> lastState;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="MurzimProductModeModel"/> class.
         /// </summary>
         /// <param name="murzimNcsd">NCSD of the phone OS.</param>
@@ -68,6 +73,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductMode
         void IActivatable.Activate()
         {
             this.murzimNcsd.StateChanged += this.HandleStateChanged;
+            this.murzimLabel.StateChanged += this.HandleStateChanged;
             this.murzimUefi.StateChanged += this.HandleStateChanged;
         }
 
@@ -77,6 +83,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductMode
         void IActivatable.Deactivate()
         {
             this.murzimNcsd.StateChanged -= this.HandleStateChanged;
+            this.murzimLabel.StateChanged -= this.HandleStateChanged;
             this.murzimUefi.StateChanged -= this.HandleStateChanged;
         }
 
@@ -326,7 +333,12 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductMode
 
         private void HandleStateChanged(object sender, ProductStateChangedEventArgs e)
         {
-            this.OnProductModeChanged(this.GetProductMode());
+            var state = Tuple.Create(this.IsProductConnected, this.murzimUefi.IsReady, this.murzimLabel.IsReady, this.chiTest.IsReady);
+            if (!state.Equals(this.lastState))
+            {
+                this.lastState = state;
+                this.OnProductModeChanged(this.GetProductMode());
+            }
         }
     }
 }

@@ -31,6 +31,7 @@ namespace FuseLib
 
     /// <summary>
     /// The connections of the simulated phone named by the profile variable, when there is one.
+    /// The list changes only when another profile is named, and raises no events.
     /// </summary>
     public class ConnectionServices : IConnectionServices
     {
@@ -122,5 +123,10 @@ namespace FuseLib
         internal SimulatedPhone Phone { get; private set; }
 
         internal PhoneChannel Channel { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the key of the exclusive reservation, null when the connection is free.
+        /// </summary>
+        internal string ReservedBy { get; set; }
     }
 }

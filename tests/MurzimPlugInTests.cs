@@ -186,7 +186,7 @@ namespace ServiceTool.Tests
         private static DataGridView ShowProductInfo(Form form, MurzimProduct product, IDisplayPolicy displayPolicy, int rowCount)
         {
             var services = new ServiceManager();
-            ProductConnector.AddPlugInServices(services);
+            ConnectedProduct.AddViewServices(services);
             var view = new MurzimProductInfoView(
                 product.Ncsd,
                 product.Label,

@@ -99,7 +99,11 @@ namespace Nokia.CareSuite.ServiceTool
                     }
 
                     this.ReportStartupProgress("Connecting the phone...");
-                    ProductConnector.ConnectProduct(mainframe, this.ApplicationContext.ApplicationCore.ServiceManager);
+                    string family = ConnectedProduct.Register(this.ApplicationContext.ApplicationCore.ServiceManager);
+                    if (family != null)
+                    {
+                        mainframe.ShowFeatureViews(family);
+                    }
 
                     this.ApplicationContext.MainForm = mainframe;
                     splash.Close();
@@ -143,7 +147,6 @@ namespace Nokia.CareSuite.ServiceTool
             core.ServiceManager.AddService(preferencesManager);
             core.ServiceManager.AddService(new PlugInManager());
             core.ServiceManager.AddService(systemInformationController);
-            ProductConnector.AddPlugInServices(core.ServiceManager);
             exceptionService.StartService();
             preferencesManager.StartService();
             UntrappedExceptionManager.Instance().SetSystemInformationController(systemInformationController);

@@ -98,6 +98,7 @@ namespace Nokia.CareSuite.ServiceTool
                         }
                     }
 
+                    this.ReportStartupProgress("Connecting the phone...");
                     string family = ConnectedProduct.Register(this.ApplicationContext.ApplicationCore.ServiceManager);
                     if (family != null)
                     {

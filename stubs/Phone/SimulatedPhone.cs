@@ -196,6 +196,7 @@ namespace Stubs.Phone
             DeviceControlServer.Register(this);
             CameraServer.Register(this);
             NtaServer.Register(this);
+            MurzimOsServer.Register(this);
         }
 
         private void AddConnection(PhoneChannel channel, string name)

@@ -3,6 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Nokia.CareSuite.ApplicationUI;
+using Nokia.CareSuite.Framework.Service;
+using Nokia.CareSuite.PlugIns.Policy;
+using Nokia.CareSuite.PlugIns.PolicyForInternal;
 using Nokia.CareSuite.PlugIns.PapiProductModeSelection;
 using Nokia.CareSuite.PlugIns.WezenCdmaProductInfo;
 using Nokia.CareSuite.PlugIns.WezenProductMode;
@@ -70,6 +73,17 @@ namespace ServiceTool.Tests
                 string mode;
                 Assert.Equal(new[] { typeof(PapiProductModeSelectionView).Name }, this.StartAndReadViews(out mode));
                 Assert.Equal("Local", mode);
+            }
+        }
+
+        [Fact]
+        public void PapiPhoneGetsTheSoftwareUpdatePolicyComposedWithItsProductInformation()
+        {
+            using (new PluggedPhone("Papi", "<TypeDesignator>RM-356</TypeDesignator>"))
+            {
+                var services = new ServiceManager();
+                Assert.Equal("Papi", ConnectedProduct.Register(services));
+                Assert.IsType<SoftwareUpdatePolicy>(services.GetService<ISoftwareUpdatePolicy>());
             }
         }
     }

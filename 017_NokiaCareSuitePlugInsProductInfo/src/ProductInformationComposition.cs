@@ -8,10 +8,11 @@ namespace Nokia.CareSuite.PlugIns.ProductInformation {
     /// <summary>
     /// Composes the product information services of one product family from the MEF exports of
     /// this library: an export serves the family its "Adaptation" metadata names, in any case, so
-    /// the exports marked "PAPI" serve the "Papi" family.
+    /// the exports marked "PAPI" serve the "Papi" family. It is the product information service
+    /// that the software-update policy is composed with.
     /// </summary>
     [CLSCompliant(false)]
-    public sealed class ProductInformationComposition : IDisposable {
+    public sealed class ProductInformationComposition : IProductInformation, IDisposable {
         private readonly CompositionContainer container;
         private readonly string adaptation;
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -79,6 +80,9 @@ namespace Nokia.CareSuite.ServiceTool
                     services.AddService(composition.Reader);
                     services.AddService(composition.Comparer);
                     services.AddService(composition.Normalizer);
+                    var policies = new CompositionContainer(new AssemblyCatalog(typeof(SoftwareUpdatePolicy).Assembly));
+                    policies.ComposeExportedValue<IProductInformation>(composition);
+                    services.AddService(policies.GetExportedValue<ISoftwareUpdatePolicy>());
                     return "Papi";
                 }
 

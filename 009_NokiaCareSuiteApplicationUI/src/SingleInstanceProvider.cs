@@ -220,7 +220,9 @@ namespace Nokia.CareSuite.ApplicationUI
                 form = switchTarget;
             }
 
-            if (form == null || form.IsDisposed)
+            // A form whose window is not made yet (the program is still starting) can't be
+            // brought to the front; it comes up by itself.
+            if (form == null || form.IsDisposed || !form.IsHandleCreated)
             {
                 return;
             }

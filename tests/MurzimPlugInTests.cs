@@ -37,7 +37,7 @@ namespace ServiceTool.Tests
             "<DeviceState>Normal</DeviceState><TargetState>Normal</TargetState>";
 
         private readonly List<Action> releases = new List<Action>();
-        private string profilePath;
+        private PluggedPhone phone;
 
         private static PhoneState Phone
         {
@@ -54,8 +54,7 @@ namespace ServiceTool.Tests
                 release();
             }
 
-            Environment.SetEnvironmentVariable(SimulatedPhone.ProfileVariable, null);
-            File.Delete(this.profilePath);
+            this.phone.Dispose();
         }
 
         [Fact]
@@ -221,9 +220,7 @@ namespace ServiceTool.Tests
         /// </summary>
         private MurzimProduct Connect(string mode, string values)
         {
-            this.profilePath = Path.Combine(Path.GetTempPath(), "murzim-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(this.profilePath, "<Phone family=\"Murzim\" port=\"1\"><Mode>" + mode + "</Mode>" + values + "</Phone>");
-            Environment.SetEnvironmentVariable(SimulatedPhone.ProfileVariable, this.profilePath);
+            this.phone = new PluggedPhone("Murzim", "<Mode>" + mode + "</Mode>" + values);
             IChiDeviceStartup startup = ChiDeviceStartup.CreateInstance();
             startup.Initialize();
             DeviceConnections connections = startup.WaitDeviceReady(1, ConnectionIdEnum.ISI, TimeSpan.FromSeconds(1));

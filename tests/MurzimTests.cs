@@ -38,7 +38,7 @@ namespace ServiceTool.Tests
             "<Nv.550>0A0B0C</Nv.550>";
 
         private readonly List<Action> releases = new List<Action>();
-        private string profilePath;
+        private PluggedPhone phone;
 
         /// <summary>
         /// Plugs in a Murzim phone in the given mode, discovers it (023) and opens a Murzim
@@ -46,9 +46,7 @@ namespace ServiceTool.Tests
         /// </summary>
         private IMurzimFuseConnection Connect(string mode)
         {
-            this.profilePath = Path.Combine(Path.GetTempPath(), "murzim-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(this.profilePath, "<Phone family=\"Murzim\" port=\"1\"><Mode>" + mode + "</Mode>" + Values + "</Phone>");
-            Environment.SetEnvironmentVariable(SimulatedPhone.ProfileVariable, this.profilePath);
+            this.phone = new PluggedPhone("Murzim", "<Mode>" + mode + "</Mode>" + Values);
             IChiDeviceStartup startup = ChiDeviceStartup.CreateInstance();
             startup.Initialize();
             DeviceConnections connections = startup.WaitDeviceReady(1, ConnectionIdEnum.JSON, TimeSpan.FromSeconds(1));
@@ -80,8 +78,7 @@ namespace ServiceTool.Tests
                 release();
             }
 
-            Environment.SetEnvironmentVariable(SimulatedPhone.ProfileVariable, null);
-            File.Delete(this.profilePath);
+            this.phone.Dispose();
         }
 
         [Fact]

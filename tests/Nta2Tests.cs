@@ -20,16 +20,14 @@ namespace ServiceTool.Tests
 
         private static readonly TimeSpan Timeout = TimeSpan.FromMilliseconds(300);
 
-        private string profilePath;
+        private PluggedPhone phone;
 
         /// <summary>
         /// Plugs in a phone with the given values, discovers it and opens ChiNta2 on its ISI link.
         /// </summary>
         private IChiNta2 Nta2(string values)
         {
-            this.profilePath = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(this.profilePath, "<Phone family=\"Wezen\" port=\"1\">" + values + "</Phone>");
-            Environment.SetEnvironmentVariable("SERVICETOOL_PHONE_PROFILE", this.profilePath);
+            this.phone = new PluggedPhone("Wezen", values);
             IChiDeviceStartup startup = ChiDeviceStartup.CreateInstance();
             startup.Initialize();
             IChiNta2 nta2 = ChiNta2.CreateInstance(startup.WaitDeviceReady(1, ConnectionIdEnum.ISI, TimeSpan.FromSeconds(1)).ChiIsiConnection);
@@ -42,10 +40,9 @@ namespace ServiceTool.Tests
         /// </summary>
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("SERVICETOOL_PHONE_PROFILE", null);
-            if (this.profilePath != null)
+            if (this.phone != null)
             {
-                File.Delete(this.profilePath);
+                this.phone.Dispose();
             }
         }
 

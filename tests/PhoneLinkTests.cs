@@ -18,7 +18,7 @@ namespace ServiceTool.Tests
     /// </summary>
     public class PhoneLinkTests : IDisposable
     {
-        private string profilePath;
+        private PluggedPhone phone;
 
         private const string Values =
             "<TypeDesignator>RM-1045</TypeDesignator><ProductCode>059V6B4</ProductCode>" +
@@ -34,9 +34,7 @@ namespace ServiceTool.Tests
         /// </summary>
         private DeviceConnections Discover(string values, string phoneAttributes = "")
         {
-            this.profilePath = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(this.profilePath, "<Phone family=\"Wezen\" port=\"1\" " + phoneAttributes + ">" + values + "</Phone>");
-            Environment.SetEnvironmentVariable("SERVICETOOL_PHONE_PROFILE", this.profilePath);
+            this.phone = new PluggedPhone("Wezen", values, phoneAttributes);
             IChiDeviceStartup startup = FuseStartup.CreateInstance();
             startup.Initialize();
             return startup.WaitDeviceReady(1, ConnectionIdEnum.ISI, TimeSpan.FromSeconds(1));
@@ -47,10 +45,9 @@ namespace ServiceTool.Tests
         /// </summary>
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("SERVICETOOL_PHONE_PROFILE", null);
-            if (this.profilePath != null)
+            if (this.phone != null)
             {
-                File.Delete(this.profilePath);
+                this.phone.Dispose();
             }
         }
 

@@ -26,9 +26,9 @@ namespace ServiceTool.Tests
         private readonly string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
         private readonly string previous = Environment.GetEnvironmentVariable(SimulatedPhone.ProfileVariable);
 
-        public PluggedPhone(string family, string values)
+        public PluggedPhone(string family, string values, string phoneAttributes = "")
         {
-            File.WriteAllText(this.path, "<Phone family=\"" + family + "\">" + values + "</Phone>");
+            File.WriteAllText(this.path, "<Phone family=\"" + family + "\" " + phoneAttributes + ">" + values + "</Phone>");
             Environment.SetEnvironmentVariable(SimulatedPhone.ProfileVariable, this.path);
         }
 

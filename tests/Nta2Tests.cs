@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Nokia.Chi.Product.DeviceStartup.Fuse;
 using Nokia.Chi.Product.Nta2;
 using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation.Converter;

@@ -17,6 +17,7 @@ namespace ServiceTool.Tests
     public class ConnectedPhoneStartTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "st-phone-" + Guid.NewGuid().ToString("N"));
+        private string connectionErrorInfo;
 
         public void Dispose()
         {
@@ -43,7 +44,8 @@ namespace ServiceTool.Tests
                 {
                     timer.Stop();
                     views = mainframe.WorkArea.Views.Select(view => view.GetType().Name).OrderBy(name => name).ToArray();
-                    mode = mainframe.Controls.Find("productModesComboBox", true).Single().Text;
+                    mode = mainframe.Controls.Find("productModesComboBox", true).Select(comboBox => comboBox.Text).SingleOrDefault();
+                    this.connectionErrorInfo = mainframe.ConnectionErrorInfo;
                     mainframe.Close();
                 }
             };
@@ -62,6 +64,18 @@ namespace ServiceTool.Tests
                 string mode;
                 Assert.Equal(new[] { typeof(WezenCdmaProductInfoView).Name, typeof(WezenProductModeView).Name }, this.StartAndReadViews(out mode));
                 Assert.Equal("Test", mode);
+            }
+        }
+
+        [Fact]
+        public void AFailedConnectionOpensTheWindowWithNoViewsAndTellsTheError()
+        {
+            // A profile that is not well-formed XML: the phone's links can't be read.
+            using (new PluggedPhone("Murzim", "<TypeDesignator>RM-1</TypeDesignator><Unclosed>", "port=\"1\""))
+            {
+                string mode;
+                Assert.Empty(this.StartAndReadViews(out mode));
+                Assert.Contains("Connection reading failed", this.connectionErrorInfo);
             }
         }
 

@@ -4,13 +4,14 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
+using Nokia.CareSuite.Framework.Preferences;
 using Nokia.CareSuite.Framework.Service;
 using Nokia.CareSuite.PlugIns;
 using Nokia.CareSuite.PlugIns.MurzimProductInfo;
 using Nokia.CareSuite.PlugIns.MurzimProductMode;
 using Nokia.CareSuite.PlugIns.Policy;
 using Nokia.CareSuite.PlugIns.ProductSoftwareStatus;
-using Nokia.CareSuite.Preferences;
 using Nokia.CareSuite.ProductAdaptation;
 using Nokia.CareSuite.Reporting.ActionReporting;
 using Nokia.CareSuite.ServiceTool;
@@ -127,6 +128,36 @@ namespace ServiceTool.Tests
         }
 
         [Fact]
+        public void TheAutoReadBoxSurvivesASaveOfThePreferences()
+        {
+            MurzimProduct product = this.Connect("Os", Values);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            var preferences = new ApplicationPreferencesManager(file, new XmlDocument[0]);
+            using (var view = new MurzimProductInfoView(product.Ncsd, product.Label, preferences, new ActionReporter(), new SoftwareStatusService(), new NoFailuresShown()))
+            {
+                ((CheckBox)view.Controls.Find("autoReadCheckBox", true)[0]).Checked = true;
+            }
+
+            preferences.SavePreferences();
+            var restarted = new ApplicationPreferencesManager(file, new XmlDocument[0]);
+            restarted.StartService();
+            File.Delete(file);
+            using (var form = new Form())
+            {
+                var view = new MurzimProductInfoView(product.Ncsd, product.Label, restarted, new ActionReporter(), new SoftwareStatusService(), new NoFailuresShown());
+                form.Controls.Add(view);
+                form.Show();
+                ((IActivatable)view).Activate();
+                var grid = (DataGridView)view.Controls.Find("gridViewBasic", true)[0];
+
+                // With the box ticked, the basic info is read without a click.
+                WaitFor(() => grid.Rows.Count == 8);
+                Assert.True(((CheckBox)view.Controls.Find("autoReadCheckBox", true)[0]).Checked);
+                ((IActivatable)view).Deactivate();
+            }
+        }
+
+        [Fact]
         public void ModeChangesRebootToUefiAndBack()
         {
             MurzimProduct product = this.Connect("Os", Values);
@@ -189,7 +220,7 @@ namespace ServiceTool.Tests
             var view = new MurzimProductInfoView(
                 product.Ncsd,
                 product.Label,
-                services.GetService<IPreferences>(),
+                new ApplicationPreferencesManager(Path.Combine(Path.GetTempPath(), "unused.xml"), new XmlDocument[0]),
                 services.GetService<IActionReporting>(),
                 services.GetService<IProductSoftwareStatus>(),
                 displayPolicy ?? services.GetService<IDisplayPolicy>());

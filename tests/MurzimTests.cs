@@ -178,16 +178,18 @@ namespace ServiceTool.Tests
         {
             ProgrammerAdaptation programmer = new ProgrammerAdaptation(this.Connect("FlashApp"));
             string file = Path.Combine(Path.GetTempPath(), "murzim-" + Guid.NewGuid().ToString("N") + ".ffu");
-            byte[] image = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
+            byte[] image = Enumerable.Range(0, 9000).Select(i => (byte)(i * 7)).ToArray();
             File.WriteAllBytes(file, image);
             List<ProgressEventArgs> progress = new List<ProgressEventArgs>();
-            programmer.ProgressChange += (sender, e) => { lock (progress) { progress.Add(e); } };
+            ManualResetEvent lastReported = new ManualResetEvent(false);
+            programmer.ProgressChange += (sender, e) => { lock (progress) { progress.Add(e); } if (e.Current == e.Total) { lastReported.Set(); } };
             try
             {
                 programmer.Initialize();
                 programmer.StartThreads();
                 programmer.SubscribeEvents();
                 programmer.ProgramSignedFfu(file, "secure");
+                Assert.True(lastReported.WaitOne(5000), "The last progress report, 9000 of 9000, never came.");
                 programmer.UnsubscribeEvents();
                 programmer.StopThreads();
                 programmer.Release();

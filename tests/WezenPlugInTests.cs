@@ -3,13 +3,14 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using FuseLib;
+using Nokia.CareSuite.Framework.Preferences;
 using Nokia.CareSuite.PlugIns;
 using Nokia.CareSuite.PlugIns.Policy;
 using Nokia.CareSuite.PlugIns.ProductSoftwareStatus;
 using Nokia.CareSuite.PlugIns.WezenCdmaProductInfo;
 using Nokia.CareSuite.PlugIns.WezenProductMode;
-using Nokia.CareSuite.Preferences;
 using Nokia.CareSuite.ProductAdaptation;
 using Nokia.CareSuite.ProductSoftwareStatus;
 using Nokia.CareSuite.Reporting.ActionReporting;
@@ -107,7 +108,7 @@ namespace ServiceTool.Tests
         {
             using (var form = new Form())
             {
-                var view = new WezenCdmaProductInfoView(new WezenAdaptation(phone.ConnectionId), new UserPreferences(), new ActionReporter(),
+                var view = new WezenCdmaProductInfoView(new WezenAdaptation(phone.ConnectionId), new ApplicationPreferencesManager(Path.Combine(Path.GetTempPath(), "unused.xml"), new XmlDocument[0]), new ActionReporter(),
                     status ?? new SoftwareStatusService(), new Policy { ShowWarnings = showWarnings });
                 form.Controls.Add(view);
                 form.Show();

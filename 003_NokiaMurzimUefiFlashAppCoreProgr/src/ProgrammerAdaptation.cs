@@ -178,10 +178,10 @@ namespace Nokia.Murzim.Uefi.FlashApp.CoreProgrammerAdaptation
                     {
                         if (this.progressData.Count > 0)
                         {
-                            // Only the first queued entry is kept and everything else queued since
+                            // Only the newest queued entry is kept and everything else queued since
                             // the last wake-up is discarded. Listeners therefore get at most one
-                            // progress report per wake-up, the oldest one in the batch.
-                            list = new List<KeyValuePair<int, int>> { this.progressData[0] };
+                            // progress report per wake-up, the newest one in the batch.
+                            list = new List<KeyValuePair<int, int>> { this.progressData[this.progressData.Count - 1] };
                             this.progressData.Clear();
                         }
                         else

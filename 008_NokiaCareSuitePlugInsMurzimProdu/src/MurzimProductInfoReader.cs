@@ -118,7 +118,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
                 new[]
                 {
                     Field<LabelInformation.IMurzimLabel>(Resources.BasicTransceiverCode, label => label.ReadBasicTransceiverCode()),
-                    Field<LabelInformation.IMurzimLabel>(Resources.PhoneInfoAppVersion, label => label.ReadVersion()),
+                    Field<LabelInformation.IMurzimLabel>(Resources.SoftwareVersion, label => label.ReadVersion()),
                 },
                 () => this.ReadExtendedInfoCompleted,
                 userState);

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Windows.Forms;
 using Nokia.CareSuite.PlugIns.MurzimProductMode.Properties;
 
 namespace Nokia.CareSuite.PlugIns.MurzimProductMode
@@ -103,6 +104,13 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductMode
                     }
                     catch (Exception ex)
                     {
+                        // A view closed during the read is gone: nothing is shown on it.
+                        var control = this.view as Control;
+                        if (control != null && control.IsDisposed)
+                        {
+                            return;
+                        }
+
                         this.view.ShowError(Resources.ModeRetrievalFailed, ex);
                         this.view.SetIsEnabled(this.model.IsProductConnected);
                     }

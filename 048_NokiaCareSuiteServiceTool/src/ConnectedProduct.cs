@@ -9,7 +9,6 @@ using Nokia.CareSuite.PlugIns.Policy;
 using Nokia.CareSuite.PlugIns.PolicyForInternal;
 using Nokia.CareSuite.PlugIns.ProductInformation;
 using Nokia.CareSuite.PlugIns.ProductSoftwareStatus;
-using Nokia.CareSuite.Preferences;
 using Nokia.CareSuite.ProductAdaptation;
 using Nokia.CareSuite.ProductModeManagement;
 using Nokia.CareSuite.Reporting.ActionReporting;
@@ -33,14 +32,13 @@ namespace Nokia.CareSuite.ServiceTool
         private const int AnyPort = 65535;
 
         /// <summary>
-        /// Adds the services the views share: preferences, action reporting, the software
-        /// status, and the display policy composed with MEF from the exports of the program's
+        /// Adds the services the views share besides the program's preferences: action reporting,
+        /// the software status, and the display policy composed with MEF from the exports of the program's
         /// parts (029).
         /// </summary>
         /// <param name="services">The application's services.</param>
         public static void AddViewServices(ServiceManager services)
         {
-            services.AddService(new UserPreferences());
             services.AddService(new ActionReporter());
             services.AddService(new SoftwareStatusService());
             var container = new CompositionContainer(new AssemblyCatalog(typeof(DisplayPolicy).Assembly));

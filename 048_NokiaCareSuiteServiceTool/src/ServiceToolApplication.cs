@@ -8,6 +8,7 @@ using System.Xml;
 using Nokia.CareSuite.ApplicationUI;
 using Nokia.CareSuite.ApplicationUI.ApplicationModel;
 using Nokia.CareSuite.Framework;
+using Nokia.CareSuite.Framework.Diagnostics;
 using Nokia.CareSuite.Framework.Preferences;
 using Nokia.CareSuite.Framework.SystemInformationProvider;
 using Nokia.CareSuite.WinForms.ApplicationModel;
@@ -60,17 +61,14 @@ namespace Nokia.CareSuite.ServiceTool
             UntrappedExceptionManager exceptionManager = UntrappedExceptionManager.Instance();
             Application.ThreadException += exceptionManager.ThreadExceptionHandler;
             AppDomain.CurrentDomain.UnhandledException += exceptionManager.AppDomainExceptionHandler;
-            try
-            {
-                using (var application = new WindowsFormsApplication())
-                {
-                    application.AddModule(new SingleApplicationInstanceModule(typeof(ServiceToolApplication).Assembly));
-                    if (!application.Create())
-                    {
-                        // Another instance runs and has taken over.
-                        return 0;
-                    }
 
+            // The handlers stay hooked when an exception leaves: Mono runs finally blocks before it
+            // raises UnhandledException, so they are unhooked only when the program ends normally.
+            using (var application = new WindowsFormsApplication())
+            {
+                application.AddModule(new SingleApplicationInstanceModule(typeof(ServiceToolApplication).Assembly));
+                if (application.Create())
+                {
                     var splash = new SplashForm();
                     this.ApplicationContext.MainForm = splash;
                     this.SetApplicationResources(this.ApplicationContext);
@@ -99,7 +97,18 @@ namespace Nokia.CareSuite.ServiceTool
                     }
 
                     this.ReportStartupProgress("Connecting the phone...");
-                    string family = ConnectedProduct.Register(this.ApplicationContext.ApplicationCore.ServiceManager);
+                    string family = null;
+                    try
+                    {
+                        family = ConnectedProduct.Register(this.ApplicationContext.ApplicationCore.ServiceManager);
+                    }
+                    catch (Exception ex)
+                    {
+                        // The window opens with no views; Help > Connection error info tells why.
+                        CareSuiteTracer<ServiceToolApplication>.WriteError(ex, "Connecting the phone failed.");
+                        mainframe.ConnectionErrorInfo = ex.Message;
+                    }
+
                     if (family != null)
                     {
                         mainframe.ShowFeatureViews(family);
@@ -109,15 +118,14 @@ namespace Nokia.CareSuite.ServiceTool
                     splash.Close();
                     application.Run(this.ApplicationContext);
                 }
-            }
-            finally
-            {
-                // The preferences were saved when the message loop ended.
-                Application.ApplicationExit -= this.OnApplicationExit;
-                Application.ThreadException -= exceptionManager.ThreadExceptionHandler;
-                AppDomain.CurrentDomain.UnhandledException -= exceptionManager.AppDomainExceptionHandler;
+
+                // Else another instance runs and has taken over.
             }
 
+            // The preferences were saved when the message loop ended.
+            Application.ApplicationExit -= this.OnApplicationExit;
+            Application.ThreadException -= exceptionManager.ThreadExceptionHandler;
+            AppDomain.CurrentDomain.UnhandledException -= exceptionManager.AppDomainExceptionHandler;
             return 0;
         }
 
@@ -147,9 +155,9 @@ namespace Nokia.CareSuite.ServiceTool
             core.ServiceManager.AddService(preferencesManager);
             core.ServiceManager.AddService(new PlugInManager());
             core.ServiceManager.AddService(systemInformationController);
+            UntrappedExceptionManager.Instance().SetSystemInformationController(systemInformationController);
             exceptionService.StartService();
             preferencesManager.StartService();
-            UntrappedExceptionManager.Instance().SetSystemInformationController(systemInformationController);
             appContext.ApplicationCore = core;
         }
 

@@ -184,14 +184,6 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo.Properties
         }
 
         /// <summary>
-        /// Gets a localized string similar to Phone Info App version.
-        /// </summary>
-        internal static string PhoneInfoAppVersion
-        {
-            get { return ResourceManager.GetString("PhoneInfoAppVersion", Culture); }
-        }
-
-        /// <summary>
         /// Gets a localized string similar to Life timer.
         /// </summary>
         internal static string LifeTimer

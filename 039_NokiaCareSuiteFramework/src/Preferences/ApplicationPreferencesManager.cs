@@ -2,14 +2,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using Nokia.CareSuite.Framework.Diagnostics;
+using Nokia.CareSuite.Preferences;
 
 namespace Nokia.CareSuite.Framework.Preferences
 {
     /// <summary>
     /// The application's preferences: the defaults shipped with the program, overridden by the
-    /// user's preferences file, which is written back on exit.
+    /// user's preferences file, which is written back on exit. The views' settings are top-level
+    /// preferences of their own names.
     /// </summary>
-    public class ApplicationPreferencesManager : ComponentPreferencesManager
+    public class ApplicationPreferencesManager : ComponentPreferencesManager, IPreferences
     {
         private readonly IEnumerable<XmlDocument> defaultPreferences;
 
@@ -47,6 +49,27 @@ namespace Nokia.CareSuite.Framework.Preferences
             }
 
             base.StartService();
+        }
+
+        /// <inheritdoc />
+        public T GetValue<T>(string name, T defaultValue)
+        {
+            Preference preference = this.GetPreference(name);
+            return preference == null ? defaultValue : new Preference<T>(preference).Value;
+        }
+
+        /// <inheritdoc />
+        public void SetValue<T>(string name, T value)
+        {
+            Preference preference = this.GetPreference(name);
+            if (preference == null)
+            {
+                this.Preferences.Add(new Preference(name, value));
+            }
+            else
+            {
+                preference.Value = value;
+            }
         }
 
         /// <summary>

@@ -167,18 +167,15 @@ namespace ServiceTool.Tests
                 Assert.Null(controller.GetViewByName("TestWezenView"));
                 Assert.Same(mainframe.WorkArea, controller.GetViewByName("WorkArea"));
                 controller.HideView("TestWezenView");
-                Assert.False(mainframe.WorkArea.IsViewShown("TestWezenView"));
+                Assert.False(mainframe.Contains(view));
                 controller.ShowView("TestWezenView");
-                Assert.True(mainframe.WorkArea.IsViewShown("TestWezenView"));
+                Assert.True(mainframe.Contains(view));
                 controller.DisableView("TestWezenView");
                 Assert.False(view.Enabled);
                 controller.EnableView("TestWezenView");
                 Assert.True(view.Enabled);
                 Assert.Throws<ArgumentException>(() => controller.GetViewByName(String.Empty));
 
-                mainframe.RemoveFeatureViews();
-                Assert.False(view.Active);
-                Assert.Empty(mainframe.WorkArea.Views);
                 Assert.Equal(0, mainframe.ShowFeatureViews("Papi"));
             }
         }

@@ -17,7 +17,6 @@ using Nokia.CareSuite.Reporting.ActionReporting;
 using Nokia.CareSuite.ServiceTool;
 using Nokia.CareSuite.UI.Controls.Plugin;
 using Nokia.Chi.Product.DeviceStartup.Fuse;
-using Nokia.Murzim.Connectivity.FuseAdaptation;
 using Stubs.Phone;
 using Xunit;
 
@@ -27,7 +26,7 @@ namespace ServiceTool.Tests
     /// The Murzim plug-ins (jobs 6, 8 and 12): the real views and models on the adaptations of a
     /// simulated Murzim phone whose profile each test writes.
     /// </summary>
-    public class MurzimPlugInTests : IDisposable
+    public class MurzimPlugInTests : MurzimPhoneTest
     {
         private const string Values =
             "<TypeDesignator>RM-940</TypeDesignator><ProductCode>059T1X2</ProductCode>" +
@@ -36,27 +35,6 @@ namespace ServiceTool.Tests
             "<PiaProtocolVersion>1.2</PiaProtocolVersion><PiaAppVersion>3.4</PiaAppVersion>" +
             "<BootManagerProtocolVersion>2.1</BootManagerProtocolVersion><BootManagerAppVersion>1.7</BootManagerAppVersion>" +
             "<DeviceState>Normal</DeviceState><TargetState>Normal</TargetState>";
-
-        private readonly List<Action> releases = new List<Action>();
-        private PluggedPhone phone;
-
-        private static PhoneState Phone
-        {
-            get { return SimulatedPhone.Current.State; }
-        }
-
-        /// <summary>
-        /// Releases what the test opened and unplugs its phone.
-        /// </summary>
-        public void Dispose()
-        {
-            foreach (Action release in this.releases)
-            {
-                release();
-            }
-
-            this.phone.Dispose();
-        }
 
         [Fact]
         public void ExpandingTheBasicSectionFillsRowsFromThePhone()
@@ -114,17 +92,6 @@ namespace ServiceTool.Tests
                     Assert.IsAssignableFrom<Exception>(failed.Cells[0].Tag);
                 }
             }
-        }
-
-        [Fact]
-        public void ChangingToTestModeChangesThePhonesMode()
-        {
-            MurzimProduct product = this.Connect("Os", Values);
-            var model = new MurzimProductModeModel(product.Ncsd, product.Label, product.Uefi, product.ChiTest);
-
-            Assert.Equal(OperatingMode.Normal, model.GetProductMode());
-            Assert.Equal(OperatingMode.Test, model.SetProductMode(OperatingMode.Test));
-            Assert.Equal("Test", Phone.Get("DeviceState"));
         }
 
         [Fact]
@@ -251,14 +218,8 @@ namespace ServiceTool.Tests
         /// </summary>
         private MurzimProduct Connect(string mode, string values)
         {
-            this.phone = new PluggedPhone("Murzim", "<Mode>" + mode + "</Mode>" + values);
-            IChiDeviceStartup startup = ChiDeviceStartup.CreateInstance();
-            startup.Initialize();
-            DeviceConnections connections = startup.WaitDeviceReady(1, ConnectionIdEnum.ISI, TimeSpan.FromSeconds(1));
-            IMurzimFuseConnection connection = MurzimFuseConnection.CreateInstance(connections.dtlConnectionJson);
-            connection.Initialize();
-            this.releases.Add(connection.Release);
-            return new MurzimProduct(connection, connections.ChiIsiConnection);
+            DeviceConnections connections = this.Plug(mode, values, ConnectionIdEnum.ISI);
+            return new MurzimProduct(this.OpenJsonLink(connections), connections.ChiIsiConnection);
         }
 
         private sealed class NoFailuresShown : IDisplayPolicy

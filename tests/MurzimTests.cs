@@ -21,10 +21,62 @@ using Xunit;
 namespace ServiceTool.Tests
 {
     /// <summary>
+    /// A test on a plugged-in Murzim phone: after it, what it opened is released and the phone
+    /// unplugged.
+    /// </summary>
+    public abstract class MurzimPhoneTest : IDisposable
+    {
+        private PluggedPhone phone;
+
+        protected List<Action> Releases { get; } = new List<Action>();
+
+        protected static PhoneState Phone
+        {
+            get { return SimulatedPhone.Current.State; }
+        }
+
+        /// <summary>
+        /// Releases what the test opened and unplugs its phone.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (Action release in this.Releases)
+            {
+                release();
+            }
+
+            this.phone.Dispose();
+        }
+
+        /// <summary>
+        /// Plugs in a Murzim phone running the given software with the given profile values and
+        /// waits for its links (023).
+        /// </summary>
+        protected DeviceConnections Plug(string mode, string values, ConnectionIdEnum link)
+        {
+            this.phone = new PluggedPhone("Murzim", "<Mode>" + mode + "</Mode>" + values);
+            IChiDeviceStartup startup = ChiDeviceStartup.CreateInstance();
+            startup.Initialize();
+            return startup.WaitDeviceReady(1, link, TimeSpan.FromSeconds(1));
+        }
+
+        /// <summary>
+        /// Opens a Murzim connection on the phone's JSON link.
+        /// </summary>
+        protected IMurzimFuseConnection OpenJsonLink(DeviceConnections connections)
+        {
+            IMurzimFuseConnection connection = MurzimFuseConnection.CreateInstance(connections.dtlConnectionJson);
+            connection.Initialize();
+            this.Releases.Add(connection.Release);
+            return connection;
+        }
+    }
+
+    /// <summary>
     /// The Murzim library (jobs 30-35) over a FUSE connection to a simulated Murzim phone whose
     /// profile each test writes; the profile's Mode says whether it starts in the OS or in UEFI.
     /// </summary>
-    public class MurzimTests : IDisposable
+    public class MurzimTests : MurzimPhoneTest
     {
         private const string Values =
             "<TypeDesignator>RM-940</TypeDesignator><ProductCode>059T1X2</ProductCode>" +
@@ -37,48 +89,20 @@ namespace ServiceTool.Tests
             "<BlockTransferSize>131072</BlockTransferSize><BatteryPercent>87</BatteryPercent><BatteryCurrent>-450</BatteryCurrent>" +
             "<Nv.550>0A0B0C</Nv.550>";
 
-        private readonly List<Action> releases = new List<Action>();
-        private PluggedPhone phone;
-
         /// <summary>
         /// Plugs in a Murzim phone in the given mode, discovers it (023) and opens a Murzim
         /// connection on its JSON link.
         /// </summary>
         private IMurzimFuseConnection Connect(string mode)
         {
-            this.phone = new PluggedPhone("Murzim", "<Mode>" + mode + "</Mode>" + Values);
-            IChiDeviceStartup startup = ChiDeviceStartup.CreateInstance();
-            startup.Initialize();
-            DeviceConnections connections = startup.WaitDeviceReady(1, ConnectionIdEnum.JSON, TimeSpan.FromSeconds(1));
-            IMurzimFuseConnection connection = MurzimFuseConnection.CreateInstance(connections.dtlConnectionJson);
-            connection.Initialize();
-            this.releases.Add(connection.Release);
-            return connection;
+            return this.OpenJsonLink(this.Plug(mode, Values, ConnectionIdEnum.JSON));
         }
 
         private T Open<T>(T part) where T : Nokia.Murzim.IInitializable, Nokia.Murzim.IReleasable
         {
             part.Initialize();
-            this.releases.Insert(0, part.Release);
+            this.Releases.Insert(0, part.Release);
             return part;
-        }
-
-        private static PhoneState Phone
-        {
-            get { return SimulatedPhone.Current.State; }
-        }
-
-        /// <summary>
-        /// Releases what the test opened and unplugs its phone.
-        /// </summary>
-        public void Dispose()
-        {
-            foreach (Action release in this.releases)
-            {
-                release();
-            }
-
-            this.phone.Dispose();
         }
 
         [Fact]

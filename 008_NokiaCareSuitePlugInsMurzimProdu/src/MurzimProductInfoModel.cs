@@ -8,7 +8,6 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
     using Nokia.CareSuite.PlugIns.ProductSoftwareStatus;
     using Nokia.CareSuite.Preferences;
     using Nokia.CareSuite.ProductAdaptation;
-    using Nokia.CareSuite.ProductSoftwareStatus;
     using Nokia.CareSuite.Reporting.ActionReporting;
 
     /// <summary>
@@ -164,21 +163,6 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
             }
         }
 
-        private static string SoftwareStatusText(SoftwareStatus status)
-        {
-            switch (status)
-            {
-                case SoftwareStatus.UpToDate:
-                    return Resources.SoftwareStatus_UpToDate;
-                case SoftwareStatus.OutOfDate:
-                    return Resources.SoftwareStatus_OutOfDate;
-                case SoftwareStatus.NotUpgradeable:
-                    return Resources.SoftwareStatus_NotUpgradeable;
-                default:
-                    return Resources.SoftwareStatus_NotAvailable;
-            }
-        }
-
         /// <summary>
         /// Reads through NCSD when the phone runs its OS, else through the label values when it
         /// runs the Phone Info App; with neither, the read gives no rows.
@@ -226,7 +210,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
 
         private void HandleSoftwareStatusChanged(object sender, EventArgs e)
         {
-            var item = new ProductInfoItem(Resources.SoftwareStatus, SoftwareStatusText(this.productSoftwareStatus.Status), null);
+            var item = SoftwareStatusRow.Create(Resources.ResourceManager, this.productSoftwareStatus.Status);
             Raise(this.SoftwareStatusChanged, new ProductInfoEventArgs(new[] { item }, null));
         }
 
@@ -236,7 +220,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
             var rows = new List<ProductInfoItem>(e.Information);
             if (rows.Count > 0)
             {
-                rows.Add(new ProductInfoItem(Resources.SoftwareStatus, SoftwareStatusText(this.productSoftwareStatus.Status), null));
+                rows.Add(SoftwareStatusRow.Create(Resources.ResourceManager, this.productSoftwareStatus.Status));
             }
 
             var args = new ProductInfoEventArgs(rows, e.UserState);

@@ -207,23 +207,6 @@ namespace Nokia.CareSuite.ApplicationUI
             return shown;
         }
 
-        /// <summary>
-        /// Deactivates and removes all plug-in views, e.g. when the product is disconnected.
-        /// </summary>
-        public void RemoveFeatureViews()
-        {
-            foreach (Control view in this.WorkArea.Views)
-            {
-                var activatable = view as IActivatable;
-                if (activatable != null)
-                {
-                    activatable.Deactivate();
-                }
-            }
-
-            this.WorkArea.RemoveAllViews();
-        }
-
         #endregion
     }
 }

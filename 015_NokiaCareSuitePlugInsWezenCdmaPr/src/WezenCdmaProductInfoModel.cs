@@ -179,18 +179,7 @@ namespace Nokia.CareSuite.PlugIns.WezenCdmaProductInfo
 
         private ProductInfoItem CreateSoftwareStatusItem()
         {
-            SoftwareStatus status = this.productSoftwareStatus != null ? this.productSoftwareStatus.Status : SoftwareStatus.NotAvailable;
-            switch (status)
-            {
-                case SoftwareStatus.UpToDate:
-                    return new ProductInfoItem(Resources.SoftwareStatus, Resources.SoftwareStatus_UpToDate, null);
-                case SoftwareStatus.OutOfDate:
-                    return new ProductInfoItem(Resources.SoftwareStatus, Resources.SoftwareStatus_OutOfDate, null);
-                case SoftwareStatus.NotUpgradeable:
-                    return new ProductInfoItem(Resources.SoftwareStatus, Resources.SoftwareStatus_NotUpgradeable, null);
-                default:
-                    return new ProductInfoItem(Resources.SoftwareStatus, Resources.SoftwareStatus_NotAvailable, null);
-            }
+            return SoftwareStatusRow.Create(Resources.ResourceManager, this.productSoftwareStatus != null ? this.productSoftwareStatus.Status : SoftwareStatus.NotAvailable);
         }
 
         private void HandleWezenStateChanged(object sender, WezenStateChangedEventArgs e)

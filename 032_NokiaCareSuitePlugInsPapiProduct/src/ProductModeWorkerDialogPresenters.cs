@@ -6,22 +6,15 @@ using Nokia.CareSuite.ProductModeManagement;
 namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
 {
     /// <summary>
-    /// Runs the mode read of the retrieval dialog.
+    /// The job of the retrieval dialog: reads the mode.
     /// </summary>
     internal sealed class ProductModeRetrievalWorkerDialogPresenter
     {
-        private readonly IProductModeRetrievalWorkerDialogView view;
         private readonly IProductModeRetrievalWorkerDialogModel model;
 
-        public ProductModeRetrievalWorkerDialogPresenter(IProductModeRetrievalWorkerDialogView view, IProductModeRetrievalWorkerDialogModel model)
+        public ProductModeRetrievalWorkerDialogPresenter(IProductModeRetrievalWorkerDialogModel model)
         {
-            this.view = view;
             this.model = model;
-        }
-
-        public void OnShown()
-        {
-            this.view.RunWorkerAsync();
         }
 
         /// <summary>
@@ -31,40 +24,19 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
         {
             e.Result = this.model.GetProductMode();
         }
-
-        public void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
-        {
-            if (e.Error != null)
-            {
-                this.view.Error = e.Error;
-            }
-            else
-            {
-                this.view.Result = (PapiProductMode)e.Result;
-            }
-
-            this.view.Close();
-        }
     }
 
     /// <summary>
-    /// Runs the mode change of the change dialog: the product restarts into the new mode, so its
-    /// connection events are held back meanwhile, and the mode is read back afterwards.
+    /// The job of the change dialog: the product restarts into the new mode, so its connection
+    /// events are held back meanwhile, and the mode is read back afterwards.
     /// </summary>
     internal sealed class ProductModeChangeWorkerDialogPresenter
     {
-        private readonly IProductModeChangeWorkerDialogView view;
         private readonly IProductModeChangeWorkerDialogModel model;
 
-        public ProductModeChangeWorkerDialogPresenter(IProductModeChangeWorkerDialogView view, IProductModeChangeWorkerDialogModel model)
+        public ProductModeChangeWorkerDialogPresenter(IProductModeChangeWorkerDialogModel model)
         {
-            this.view = view;
             this.model = model;
-        }
-
-        public void OnShown()
-        {
-            this.view.RunWorkerAsync();
         }
 
         /// <summary>
@@ -89,20 +61,6 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
             }
 
             e.Result = productMode;
-        }
-
-        public void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
-        {
-            if (e.Error != null)
-            {
-                this.view.Error = e.Error;
-            }
-            else
-            {
-                this.view.Result = (PapiProductMode)e.Result;
-            }
-
-            this.view.Close();
         }
     }
 

@@ -8,8 +8,8 @@ using Nokia.CareSuite.ProductModeManagement;
 namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
 {
     /// <summary>
-    /// A modal progress dialog that runs one product mode job on a background worker and closes
-    /// when it is done; Error or Result then tell the outcome.
+    /// A modal progress dialog that runs one product mode job on a background worker once it is
+    /// shown, and closes when the job is done; Error or Result then tell the outcome.
     /// </summary>
     internal abstract class ProductModeWorkerDialog : Form
     {
@@ -22,8 +22,8 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
             this.InitializeComponent();
             this.messageLabel.Text = message;
             this.worker = new BackgroundWorker();
-            this.worker.DoWork += (sender, e) => this.OnDoWork(e);
-            this.worker.RunWorkerCompleted += (sender, e) => this.OnRunWorkerCompleted(e);
+            this.worker.DoWork += (sender, e) => this.Job(e);
+            this.worker.RunWorkerCompleted += (sender, e) => this.HandleRunWorkerCompleted(e);
         }
 
         /// <summary>
@@ -37,6 +37,11 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
         public PapiProductMode Result { get; set; }
 
         /// <summary>
+        /// Gets or sets the job, run on the background worker.
+        /// </summary>
+        protected Action<DoWorkEventArgs> Job { get; set; }
+
+        /// <summary>
         /// Starts the job on the background worker.
         /// </summary>
         public void RunWorkerAsync()
@@ -44,9 +49,11 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
             this.worker.RunWorkerAsync();
         }
 
-        protected abstract void OnDoWork(DoWorkEventArgs e);
-
-        protected abstract void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e);
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            this.RunWorkerAsync();
+        }
 
         protected override void Dispose(bool disposing)
         {
@@ -56,6 +63,20 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
             }
 
             base.Dispose(disposing);
+        }
+
+        private void HandleRunWorkerCompleted(RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                this.Error = e.Error;
+            }
+            else
+            {
+                this.Result = (PapiProductMode)e.Result;
+            }
+
+            this.Close();
         }
 
         private void InitializeComponent()
@@ -97,8 +118,6 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
     /// </summary>
     internal sealed class ProductModeRetrievalWorkerDialog : ProductModeWorkerDialog, IProductModeRetrievalWorkerDialogView
     {
-        private ProductModeRetrievalWorkerDialogPresenter presenter;
-
         public ProductModeRetrievalWorkerDialog()
             : base("Reading the product mode...")
         {
@@ -109,23 +128,7 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
         /// </summary>
         public void Initialize(IPapiProductModeManager productModeManager)
         {
-            this.presenter = new ProductModeRetrievalWorkerDialogPresenter(this, new ProductModeRetrievalWorkerDialogModel(productModeManager));
-        }
-
-        protected override void OnShown(EventArgs e)
-        {
-            base.OnShown(e);
-            this.presenter.OnShown();
-        }
-
-        protected override void OnDoWork(DoWorkEventArgs e)
-        {
-            this.presenter.OnDoWork(e);
-        }
-
-        protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
-        {
-            this.presenter.OnRunWorkerCompleted(e);
+            this.Job = new ProductModeRetrievalWorkerDialogPresenter(new ProductModeRetrievalWorkerDialogModel(productModeManager)).OnDoWork;
         }
     }
 
@@ -134,8 +137,6 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
     /// </summary>
     internal sealed class ProductModeChangeWorkerDialog : ProductModeWorkerDialog, IProductModeChangeWorkerDialogView
     {
-        private ProductModeChangeWorkerDialogPresenter presenter;
-
         public ProductModeChangeWorkerDialog()
             : base("Changing the product mode...")
         {
@@ -146,23 +147,7 @@ namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection
         /// </summary>
         public void Initialize(IPapiProductModeManager productModeManager, IPapi papi, PapiProductMode targetProductMode)
         {
-            this.presenter = new ProductModeChangeWorkerDialogPresenter(this, new ProductModeChangeWorkerDialogModel(productModeManager, papi, targetProductMode));
-        }
-
-        protected override void OnShown(EventArgs e)
-        {
-            base.OnShown(e);
-            this.presenter.OnShown();
-        }
-
-        protected override void OnDoWork(DoWorkEventArgs e)
-        {
-            this.presenter.OnDoWork(e);
-        }
-
-        protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
-        {
-            this.presenter.OnRunWorkerCompleted(e);
+            this.Job = new ProductModeChangeWorkerDialogPresenter(new ProductModeChangeWorkerDialogModel(productModeManager, papi, targetProductMode)).OnDoWork;
         }
     }
 }

@@ -151,14 +151,6 @@ namespace Nokia.CareSuite.ProductAdaptation
             this.SetState(this.IsConnected, this.IsConnected ? this.Probe() : MurzimSoftware.None);
         }
 
-        /// <summary>
-        /// Tells that the phone was unplugged.
-        /// </summary>
-        public void Disconnect()
-        {
-            this.SetState(false, MurzimSoftware.None);
-        }
-
         private MurzimSoftware Probe()
         {
             IMurzimPhoneInfoApp phoneInfoApp = MurzimPhoneInfoApp.CreateInstance(this.murzimConnection);

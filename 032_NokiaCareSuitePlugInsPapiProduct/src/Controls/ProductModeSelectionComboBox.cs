@@ -1,30 +1,10 @@
-using System.Diagnostics;
-using System.Windows.Forms;
-using System.Diagnostics.CodeAnalysis;
-
 namespace Nokia.CareSuite.PlugIns.PapiProductModeSelection.Controls
 {
     /// <summary>
-    /// Provides a specialized combo box that ignores mouse wheel scroll events.
+    /// The mode drop-down of the Papi view: 037's combo box, which ignores mouse wheel scroll
+    /// events.
     /// </summary>
-    internal sealed class ProductModeSelectionComboBox : ComboBox
+    internal sealed class ProductModeSelectionComboBox : Nokia.CareSuite.PlugIns.WezenProductMode.Controls.ProductModeSelectionComboBox
     {
-        private const int WM_MOUSEWHEEL = 0x020A;
-
-        /// <summary>
-        /// When the mouse wheel event is detected, drops the message.
-        /// </summary>
-        [DebuggerStepThrough]
-        [SuppressMessage("Microsoft.Design", "CA1065:DoNotRaiseExceptionsInUnexpectedLocations", Justification="Required as per windows forms usage.")]
-        protected override void WndProc(ref Message m)
-        {
-            // Dropping the wheel message stops scrolling over the list from changing the shown
-            // mode; all other messages go to the base combo box.
-            if (m.Msg == WM_MOUSEWHEEL)
-            {
-                return;
-            }
-            base.WndProc(ref m);
-        }
     }
 }

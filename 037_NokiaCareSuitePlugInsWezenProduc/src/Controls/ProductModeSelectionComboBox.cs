@@ -7,7 +7,7 @@ namespace Nokia.CareSuite.PlugIns.WezenProductMode.Controls
     /// <summary>
     /// Provides a specialized combo box that ignores mouse wheel scroll events.
     /// </summary>
-    internal sealed class ProductModeSelectionComboBox : ComboBox
+    internal class ProductModeSelectionComboBox : ComboBox
     {
         private const int WM_MOUSEWHEEL = 0x020A;
 

@@ -47,30 +47,6 @@ namespace Nokia.CareSuite.WinForms.Controls
         }
 
         /// <summary>
-        /// Removes and disposes all views.
-        /// </summary>
-        public void RemoveAllViews()
-        {
-            this.tabControl.TabPages.Clear();
-            foreach (TabPage page in this.pages)
-            {
-                page.Dispose();
-            }
-
-            this.pages.Clear();
-        }
-
-        /// <summary>
-        /// Tells whether the view with the given name is shown.
-        /// </summary>
-        /// <param name="name">The name.</param>
-        public bool IsViewShown(string name)
-        {
-            TabPage page = this.FindPage(name);
-            return page != null && this.tabControl.TabPages.Contains(page);
-        }
-
-        /// <summary>
         /// Shows the view with the given name and selects its page.
         /// </summary>
         public bool ShowView(string name)

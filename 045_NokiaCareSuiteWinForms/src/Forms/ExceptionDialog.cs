@@ -26,7 +26,7 @@ namespace Nokia.CareSuite.WinForms.Forms
             this.StartPosition = FormStartPosition.CenterParent;
             this.ClientSize = new Size(520, 300);
 
-            var messageLabel = new Label { Text = message, Dock = DockStyle.Top, Height = 60, Padding = new Padding(8) };
+            var messageLabel = new Label { Name = "messageLabel", Text = message, Dock = DockStyle.Top, Height = 60, Padding = new Padding(8) };
             var details = new TextBox
             {
                 Text = exception == null ? String.Empty : exception.ToString(),

@@ -24,14 +24,6 @@ namespace Nokia.CareSuite.Framework.ApplicationModel.Primitives
         public event EventHandler Disposed;
 
         /// <summary>
-        /// Gets the modules added.
-        /// </summary>
-        public ReadOnlyCollection<ApplicationModuleBase> Modules
-        {
-            get { return new ReadOnlyCollection<ApplicationModuleBase>(this.modules); }
-        }
-
-        /// <summary>
         /// Adds a module and lets it initialize itself with this application.
         /// </summary>
         /// <param name="module">The module.</param>

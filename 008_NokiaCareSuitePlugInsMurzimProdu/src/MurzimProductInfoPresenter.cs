@@ -3,6 +3,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
     using System;
     using System.Drawing;
     using System.Text;
+    using System.Windows.Forms;
     using Nokia.CareSuite.PlugIns.MurzimProductInfo.Properties;
     using Nokia.CareSuite.ProductAdaptation;
 
@@ -55,11 +56,11 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
             model.ProductStateChanged += this.HandleProductStateChanged;
             model.SoftwareStatusChanged += this.HandleSoftwareStatusChanged;
             model.BasicInfoReceiving += this.HandleBasicInfoReceiving;
-            model.BasicInfoReceived += this.HandleBasicInfoReceived;
+            model.BasicInfoReceived += this.UnlessViewClosed(this.HandleBasicInfoReceived);
             model.ExtendedInfoReceiving += this.HandleExtendedInfoReceiving;
-            model.ExtendedInfoReceived += this.HandleExtendedInfoReceived;
+            model.ExtendedInfoReceived += this.UnlessViewClosed(this.HandleExtendedInfoReceived);
             model.LifeTimerInfoReceiving += this.HandleLifeTimerInfoReceiving;
-            model.LifeTimerInfoReceived += this.HandleLifeTimerInfoReceived;
+            model.LifeTimerInfoReceived += this.UnlessViewClosed(this.HandleLifeTimerInfoReceived);
         }
 
         /// <summary>
@@ -181,6 +182,22 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
                     addRow(info.Name, Resources.ErrorValue, info.Error, Color.Red);
                 }
             }
+        }
+
+        /// <summary>
+        /// Passes a read's end on to the handler only while the view is open: a view closed
+        /// during the read is gone, and nothing is shown on it.
+        /// </summary>
+        private EventHandler<ProductInfoEventArgs> UnlessViewClosed(EventHandler<ProductInfoEventArgs> handler)
+        {
+            return (sender, e) =>
+                {
+                    var control = this.view as Control;
+                    if (control == null || !control.IsDisposed)
+                    {
+                        handler(sender, e);
+                    }
+                };
         }
 
         private void HandleSoftwareStatusChanged(object sender, ProductInfoEventArgs e)

@@ -248,9 +248,8 @@ namespace Nokia.Chi.Product.Charging
             return;
          }
 
-         // object specific release handling for IChiMessaging will go
-         // when releasing data and singleton instance
-         // in the ReleaseInstance-method.
+         // the singleton instance is released in the ReleaseInstance-method;
+         // IChiMessaging is released below by the last holder.
          ReleaseInstance( connectionId );
                   
          // Other holders still reference this instance, so its state is left intact. Note that
@@ -259,6 +258,12 @@ namespace Nokia.Chi.Product.Charging
          if (ReferenceCount > 0)
          {
             return;
+         }
+
+         if (iChiMessaging != null)
+         {
+            iChiMessaging.Release();
+            iChiMessaging = null;
          }
 
          // mark properties and attributes 

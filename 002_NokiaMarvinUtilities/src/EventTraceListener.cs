@@ -78,22 +78,22 @@ namespace Nokia.Marvin.Utilities
 
             TraceItem traceItem = null;
 
+            // Source and message are handed to CreateTraceItem through instance fields rather
+            // than parameters, so they must be set before that call.
+            messageSource = source;
+
+            // With null args the format string is sent as it is, so braces in data or transfer
+            // text are never parsed as placeholders.
+            if(args == null)
+                traceMessage = format;
+            else
+                traceMessage = string.Format(CultureInfo.InvariantCulture, format, args);
+
+
+            
+            traceItem = CreateTraceItem(eventCache, eventType, id);               
             try
             {
-                // Source and message are handed to CreateTraceItem through instance fields rather
-                // than parameters, so they must be set before that call.
-                messageSource = source;
-
-                // With null args the format string is sent as it is, so braces in data or transfer
-                // text are never parsed as placeholders.
-                if(args == null)
-                    traceMessage = format;
-                else
-                    traceMessage = string.Format(CultureInfo.InvariantCulture, format, args);
-
-
-                
-                traceItem = CreateTraceItem(eventCache, eventType, id);               
                 // If this send throws, the catch block reconnects and sends once more. A second
                 // failure is thrown on to the caller.
                 traceService.SendTraceItem(traceItem);
@@ -118,12 +118,12 @@ namespace Nokia.Marvin.Utilities
             traceItem.Source = messageSource;
             traceItem.Id = id;
             traceItem.Message = traceMessage;
-            // These four fields are filled before the options check, but that check can still
-            // return null and discard the item.
+            // These four fields are filled before the options check, so the item carries them
+            // even when no output options are set.
             traceItem.Serverity = eventType;
 
             if (TraceOutputOptions == System.Diagnostics.TraceOptions.None)
-                return null;
+                return traceItem;
 
 
             if ((TraceOutputOptions & TraceOptions.Callstack) == TraceOptions.Callstack)

@@ -235,11 +235,9 @@ namespace Nokia.Chi.Product.Information
                 return;
             }
 
-            trace = null;
             released = true;
             initialized = false;
             connectionId = string.Empty;
-            trace = null;
         }
 
         /// <summary>

@@ -406,7 +406,7 @@ namespace Nokia.RD.MessageAPI.Base.BinaryCodec
         {
             string Result = binaryData.GetString(binaryDataOffset, Length, BigEndian, StringType, ZeroTerminated);
             // Advances by the bit size of the decoded string, which for Ascii and Unicode is its
-            // character count times 8 or 16, without adding a terminator.
+            // character count times 8 or 16, plus the terminator when ZeroTerminated is true.
             binaryDataOffset += binaryData.GetStringSize(Result, StringType, ZeroTerminated);
 
             return Result;

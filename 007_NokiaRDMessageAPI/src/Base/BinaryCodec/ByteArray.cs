@@ -286,13 +286,13 @@ namespace Nokia.RD.MessageAPI.Base.BinaryCodec
             switch (Type)
             {
                 case BinaryStringType.Ascii:
-                    // Counts no terminator even when ZeroTerminated is true.
-                    return (Value.Length * 8);
+                    // Counts the terminator when ZeroTerminated is true.
+                    return (Value.Length * 8) + (ZeroTerminated ? 8 : 0);
                 case BinaryStringType.Unicode:
-                    return (Value.Length * 16);
+                    return (Value.Length * 16) + (ZeroTerminated ? 16 : 0);
                 case BinaryStringType.Utf8:
                     // Counts encoded bytes, so non-ASCII characters take more than 8 bits.
-                    return (UTF8Encoding.UTF8.GetBytes(Value).Length * 8);
+                    return (UTF8Encoding.UTF8.GetBytes(Value).Length * 8) + (ZeroTerminated ? 8 : 0);
                 default:
                     throw new Exception("String type " + Type.ToString() + " has not been implemented.");
             }

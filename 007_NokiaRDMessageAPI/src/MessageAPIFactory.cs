@@ -197,7 +197,7 @@ namespace Nokia.RD.MessageAPI {
             namespaceAssemblyString = "MessageAPI." + resourceName;
             namespaceMessageString = GetMessageClassNameString(messageXml, namespaceResourceString);
 
-            versionOfResource = GetVersion(messageXml.Resource);
+            versionOfResource = GetVersion((messageXml.ResourceId ?? messageXml.PrivateId) ?? messageXml.Resource);
 
             // FullName begins with the simple name, so this prefix test agrees with the Name test
             // used for referenced assemblies.

@@ -232,18 +232,14 @@ namespace Nokia.RD.MessageAPI.MessageXml {
 		/// <param name="name">Name of the Subblock</param>
 		/// <returns>Subblock XML instance</returns>
 		public SubblockXml Subblock( string name ) {
-			// The search runs only while the Subblocks cache is still unbuilt; once that property
-			// has been read, this always returns null.
-			if( subblocks == null )
-			{
-				XmlNodeList tempNodeList = xmlElement.SelectNodes( "descendant::Subblock" );
-				XmlNode subblockIdNode;
-				foreach( XmlNode tempNode in tempNodeList ) {
-					subblockIdNode = tempNode.SelectSingleNode( "SubblockId" );
-					// The SubblockId child is assumed to exist, so a Subblock element without one
-					// throws NullReferenceException here.
-					if ( subblockIdNode.InnerText == name ) return new SubblockXml( tempNode as XmlElement ) ;
-				}
+			// The search runs over the XML whether or not the Subblocks cache has been built.
+			XmlNodeList tempNodeList = xmlElement.SelectNodes( "descendant::Subblock" );
+			XmlNode subblockIdNode;
+			foreach( XmlNode tempNode in tempNodeList ) {
+				subblockIdNode = tempNode.SelectSingleNode( "SubblockId" );
+				// The SubblockId child is assumed to exist, so a Subblock element without one
+				// throws NullReferenceException here.
+				if ( subblockIdNode.InnerText == name ) return new SubblockXml( tempNode as XmlElement ) ;
 			}
 			return null;
 		}

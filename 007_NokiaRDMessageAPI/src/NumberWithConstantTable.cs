@@ -112,8 +112,8 @@ namespace Nokia.RD.MessageAPI
 
 			// Text that starts with a digit or contains '-' is treated as a number rather than a
 			// constant name. Field returns null for a missing field, and the item text is then
-			// used; an empty item text fails at index 0 here.
-			bool isFieldName = !Char.IsNumber( cons , 0 );
+			// used; empty or missing text is passed to numeric parsing.
+			bool isFieldName = !string.IsNullOrEmpty( cons ) && !Char.IsNumber( cons , 0 );
 			if( isFieldName) isFieldName = !cons.Contains("-");
 			if ( isFieldName ) {
 				try {

@@ -93,7 +93,7 @@ namespace Nokia.CareSuite.ApplicationUI
         /// </summary>
         public ToolItem()
         {
-            
+            TabStop = true;
         }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace Nokia.Murzim.Uefi.PhoneInfoApp
 
         public string ReadVersion()
         {
-            byte[] query = { (byte)'N', (byte)'O', (byte)'K', (byte)'X', (byte)'P', (byte)'H', (byte)'V', (byte)'e', (byte)'R', (byte)'S', (byte)'I', (byte)'O', (byte)'N', (byte)0x00 };
+            byte[] query = { (byte)'N', (byte)'O', (byte)'K', (byte)'X', (byte)'P', (byte)'H', (byte)'V', (byte)'E', (byte)'R', (byte)'S', (byte)'I', (byte)'O', (byte)'N', (byte)0x00 };
 
             return ReadVariable(query);
         }

@@ -146,7 +146,7 @@ namespace Stubs.Phone
             string value = null;
             switch (name)
             {
-                case "PHVeRSION":
+                case "PHVERSION":
                     value = state.Get(PhoneValues.SwVersion);
                     break;
                 case "PHTYPE":

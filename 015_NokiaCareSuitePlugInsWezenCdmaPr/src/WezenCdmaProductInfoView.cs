@@ -258,10 +258,7 @@ namespace Nokia.CareSuite.PlugIns.WezenCdmaProductInfo
                     row.Cells[ValueColumnNumber].Value = value;
                     row.Cells[ValueColumnNumber].Style.ForeColor = foreColor;
                     row.Cells[WarningColumnNumber].Tag = error;
-                    if (error != null)
-                    {
-                        row.Cells[WarningColumnNumber].Value = Properties.Resources.WarningIcon;
-                    }
+                    row.Cells[WarningColumnNumber].Value = error != null ? Properties.Resources.WarningIcon : null;
                 }
             }
         }
@@ -725,7 +722,7 @@ namespace Nokia.CareSuite.PlugIns.WezenCdmaProductInfo
             DataGridView grid = sender as DataGridView;
             // Clicks in the name and value columns are ignored. Only the warning image column
             // opens an error.
-            if (grid != null && e.ColumnIndex == WarningColumnNumber)
+            if (grid != null && e.ColumnIndex == WarningColumnNumber && e.RowIndex >= 0)
             {
                 // The Tag holds the exception stored when the row was added or updated. It is null
                 // for rows without an error, and the presenter then receives null.

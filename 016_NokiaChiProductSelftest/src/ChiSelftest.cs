@@ -244,6 +244,12 @@ namespace Nokia.Chi.Product.Selftest
                 return;
             }
 
+            if (this.iChiMessaging != null)
+            {
+                this.iChiMessaging.Release();
+                this.iChiMessaging = null;
+            }
+
             this.trace = null;
             this.released = true;
             this.initialized = false;
@@ -363,10 +369,9 @@ namespace Nokia.Chi.Product.Selftest
             // adds four zero bytes. For example, 5 IDs give 3 padding bytes and 8 IDs give 4.
             padding = 4 - (SelftesIDs.Length % 4);
 
-            // This length byte does not include the padding, unlike the other listed requests,
-            // which write 4 + count + padding. For 5 IDs this byte is 9, where the others would
-            // write 12.
-            isiMessage += (byte)(SelftesIDs.Length + 4); // SbCount
+            // Like the other listed requests, this length byte is 4 + count + padding. For 5 IDs
+            // this byte is 12.
+            isiMessage += (byte)(SelftesIDs.Length + 4 + padding); // SbCount
 
             isiMessage += (byte)(SelftesIDs.Length);     // SelfTestIndex
             isiMessage += (byte)(0);     // SubBlockLen

@@ -53,7 +53,14 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
             get
             {
                 IntPtr intPtr = Marshal.SecureStringToBSTR(this.password);
-                return Marshal.PtrToStringUni(intPtr);
+                try
+                {
+                    return Marshal.PtrToStringUni(intPtr);
+                }
+                finally
+                {
+                    Marshal.ZeroFreeBSTR(intPtr);
+                }
             }
         }
 

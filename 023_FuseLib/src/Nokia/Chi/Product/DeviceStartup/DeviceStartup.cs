@@ -315,24 +315,23 @@ namespace Nokia.Chi.Product.DeviceStartup.Fuse
                 trace.TraceInformation("{0} Device connections found, count{1}.", MethodBase.GetCurrentMethod().Name,info.Length);
                 foreach (ConnectionInfo i in info)
                 {
-                    // Creation requires an exact port match, so with 65535 no connection is
-                    // created and all fields stay null; at most one connection of each type is
-                    // kept.
-                    if (deviceConnections.ChiIsiConnection == null && i.ConnectionType == ConnectionIdEnum.ISI && i.PortID == portId)
+                    // Creation requires a port match, 65535 matching any port; at most one
+                    // connection of each type is kept.
+                    if (deviceConnections.ChiIsiConnection == null && i.ConnectionType == ConnectionIdEnum.ISI && (i.PortID == portId || portId == 65535))
                     {
                         DtlConnection dtlConnectionIsi;
                         deviceConnections.ChiIsiConnection = this.fuseClient.CreateFuseConnection(i.Identifier, out dtlConnectionIsi);
                         deviceConnections.dtlConnectionIsi = dtlConnectionIsi;
                         trace.TraceInformation("Chi ISI connection created.");
                     }
-                    else if (deviceConnections.ChiJsonConnection == null && i.ConnectionType == ConnectionIdEnum.JSON && i.PortID == portId)
+                    else if (deviceConnections.ChiJsonConnection == null && i.ConnectionType == ConnectionIdEnum.JSON && (i.PortID == portId || portId == 65535))
                     {
                         DtlConnection dtlConnectionJson;
                         deviceConnections.ChiJsonConnection = this.fuseClient.CreateFuseConnection(i.Identifier, out dtlConnectionJson);
                         deviceConnections.dtlConnectionJson = dtlConnectionJson;
                         trace.TraceInformation("Chi Json connection created.");
                     }
-                    else if (deviceConnections.ChiDiagConnection == null && i.ConnectionType == ConnectionIdEnum.DIAG && i.PortID == portId)
+                    else if (deviceConnections.ChiDiagConnection == null && i.ConnectionType == ConnectionIdEnum.DIAG && (i.PortID == portId || portId == 65535))
                     {
                         DtlConnection dtlConnectionDiag;
                         deviceConnections.ChiDiagConnection = this.fuseClient.CreateFuseConnection(i.Identifier, out dtlConnectionDiag);
@@ -458,9 +457,15 @@ namespace Nokia.Chi.Product.DeviceStartup.Fuse
                 ConnectionInfo info = GetExistingConnection(connectionPortIdWait, connectionTypeWait);
                 if (info.ConnectionType == connectionTypeWait)
                 {
-                    // The semaphore has a maximum count of 1, so a second release before the wait
-                    // is taken throws SemaphoreFullException.
-                    eventWaitSemaphore.Release();
+                    // The semaphore has a maximum count of 1, so a signal already pending is kept
+                    // as it is.
+                    try
+                    {
+                        eventWaitSemaphore.Release();
+                    }
+                    catch (SemaphoreFullException)
+                    {
+                    }
                 }
             }
             else if (eDtlProductPresenceState == FuseLib.EnumDtlProductPresenceState.eDtlProductStateUnknown)
@@ -494,15 +499,12 @@ namespace Nokia.Chi.Product.DeviceStartup.Fuse
             try
             {
                 ConnectionInfo[] existingConnection = new ConnectionInfo[0];
-                // With no configured connections, only this path stores the port and type that the
-                // presence callback later matches against.
+                // Stores the port and type that the presence callback later matches against.
+                connectionTypeWait = connectionIdentifier;
+                connectionPortIdWait = portID;
                 if (connectionServices.ConnectionIdentifiers.Count == 0)
                 {
                     Console.WriteLine("No configured connections found");
-                    // The non-empty path does not update these fields, so the callback keeps
-                    // matching whatever values were stored before.
-                    connectionTypeWait = connectionIdentifier;
-                    connectionPortIdWait = portID;
                     return existingConnection; //empty connection
                 }
                 

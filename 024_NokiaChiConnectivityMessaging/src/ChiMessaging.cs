@@ -349,6 +349,7 @@ namespace Nokia.Chi.Connectivity.Messaging
         #endregion
 
         #region IChiMessaging.Wait
+        private delegate object WaitDelegate(TimeSpan o1);
 
         /// <summary>
         /// Listen for release indications.
@@ -357,7 +358,15 @@ namespace Nokia.Chi.Connectivity.Messaging
         /// <returns>Received release message.</returns>
         public IsiMessage Wait(TimeSpan timeSpan)
         {
-            // This call is not marshalled, so it runs on the caller's thread. The timeout set here
+            // Invoke method only when needed.
+            if (InvokeRequired)
+            {
+                return (IsiMessage)Invoke(
+                    new WaitDelegate(Wait),
+                    new object[] { timeSpan });
+            }
+
+            // This call is marshalled to the owning thread. The timeout set here
             // remains on the stream for later receives until another call replaces it.
             messageStream.ReceiveTimeout = timeSpan;
 

@@ -232,12 +232,12 @@ namespace Nokia.Murzim.Uefi.BootManager
 
 
                 // Byte 10 gives the number of entries. Each entry starts at lastPosition with a
-                // one-byte type and two more header bytes that are skipped, then its payload.
+                // one-byte type and a two-byte big-endian payload length, then its payload.
                 int lastPosition = 11;
                 for (int pos1 = 0; pos1 < response[10]; pos1++)
                 {
-                    // An unknown entry type leaves lastPosition unchanged. Every later iteration
-                    // then reads the same byte, so entries after an unknown one are never parsed.
+                    // An unknown entry type is skipped using its header length, so later entries
+                    // are still parsed.
                     switch ((UefiValues)response[lastPosition])
                     {
                         case UefiValues.BootManagerBlockSize:
@@ -265,6 +265,9 @@ namespace Nokia.Murzim.Uefi.BootManager
                             ++lastPosition;
                             bootManagerInfo.FlashAppApplicationVersion.Minor = short.Parse(response[lastPosition].ToString(CultureInfo.InvariantCulture));
                             ++lastPosition;
+                            break;
+                        default:
+                            lastPosition += 3 + ((response[lastPosition + 1] << 8) | response[lastPosition + 2]);
                             break;
 
                     }

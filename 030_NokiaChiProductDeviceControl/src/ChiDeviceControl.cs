@@ -169,7 +169,15 @@ namespace Nokia.Chi.Product.DeviceControl
                     // Either way it is initialized before first use.
                     iChiMessaging = ChiMessaging.CreateInstance(ChiConnection);
                 }
-                ((IInitializable)iChiMessaging).Initialize();
+                try
+                {
+                    ((IInitializable)iChiMessaging).Initialize();
+                }
+                catch
+                {
+                    iChiMessaging = null;
+                    throw;
+                }
             }
         }
 
@@ -229,9 +237,6 @@ namespace Nokia.Chi.Product.DeviceControl
                 return;
             }
 
-            // From here on trace is null, so any later call that traces first, including Release,
-            // fails with a NullReferenceException before it reaches the released check.
-            this.trace = null;
             this.released = true;
             this.initialized = false;
             this.connectionId = string.Empty;
@@ -269,8 +274,6 @@ namespace Nokia.Chi.Product.DeviceControl
         /// </summary>
         public void Release()
         {
-            // Traces before Release(true) checks the released state. That is why the note on
-            // clearing trace above applies to a second final Release.
             trace.TraceInformation("{0} called.", MethodInfo.GetCurrentMethod().Name);
             Release(true);
             GC.SuppressFinalize(this);

@@ -163,11 +163,9 @@ namespace Nokia.Chi.Product.EnoSWInformation
                 return;
             }
 
-            this.trace = null;
             this.released = true;
             this.initialized = false;
             this.connectionId = string.Empty;
-            this.trace = null;
         }
 
         private static void ReleaseInstance(string connectionId)

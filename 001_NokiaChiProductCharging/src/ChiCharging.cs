@@ -267,7 +267,6 @@ namespace Nokia.Chi.Product.Charging
          }
 
          // mark properties and attributes 
-         trace = null;      
          released = true;
          initialized = false;
          connectionId = string.Empty;
@@ -310,11 +309,7 @@ namespace Nokia.Chi.Product.Charging
       /// </summary>
       public void Release()
       {
-         // trace is null once the last reference is released, so logging is skipped in that case.
-         if (trace != null)
-         {
-            trace.TraceInformation("{0} called.", System.Reflection.MethodBase.GetCurrentMethod().Name);
-         }
+         trace.TraceInformation("{0} called.", System.Reflection.MethodBase.GetCurrentMethod().Name);
          Release( true );
          GC.SuppressFinalize( this );
       }

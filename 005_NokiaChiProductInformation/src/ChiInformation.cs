@@ -235,6 +235,12 @@ namespace Nokia.Chi.Product.Information
                 return;
             }
 
+            if (iChiMessaging != null)
+            {
+                iChiMessaging.Release();
+                iChiMessaging = null;
+            }
+
             released = true;
             initialized = false;
             connectionId = string.Empty;

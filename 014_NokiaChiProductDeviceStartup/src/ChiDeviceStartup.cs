@@ -329,7 +329,11 @@ namespace Nokia.Chi.Product.DeviceStartup
             }
 
             // Put implementation specific release here when the last one releases.
-            trace = null;
+            if (iChiMessaging != null)
+            {
+                iChiMessaging.Release();
+                iChiMessaging = null;
+            }
             // Earlier holders return before this point, so the shared object stays usable for the
             // remaining holders.
             released = true;
@@ -373,8 +377,6 @@ namespace Nokia.Chi.Product.DeviceStartup
         /// </summary>
         public void Release()
         {
-            // Traces before releasing because the last holder sets trace to null; a Release call
-            // after that throws NullReferenceException here.
             trace.TraceInformation("{0} called.", System.Reflection.MethodBase.GetCurrentMethod().Name);
             Release(true);
             GC.SuppressFinalize(this);

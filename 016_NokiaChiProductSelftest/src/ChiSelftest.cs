@@ -250,7 +250,6 @@ namespace Nokia.Chi.Product.Selftest
                 this.iChiMessaging = null;
             }
 
-            this.trace = null;
             this.released = true;
             this.initialized = false;
             this.connectionId = string.Empty;
@@ -296,9 +295,6 @@ namespace Nokia.Chi.Product.Selftest
         /// </summary>
         public void Release()
         {
-            // This traces before releasing, because the final release sets trace to null. A second
-            // Release on a fully released instance therefore throws NullReferenceException at this
-            // line.
             trace.TraceInformation("{0} called.", MethodBase.GetCurrentMethod().Name);
             this.Release(true);
             GC.SuppressFinalize(this);

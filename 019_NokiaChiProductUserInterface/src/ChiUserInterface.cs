@@ -162,7 +162,11 @@ namespace Nokia.Chi.Product.UserInterface
             {
                 return;
             }
-            trace = null;
+            if (iChiMessaging != null)
+            {
+                iChiMessaging.Release();
+                iChiMessaging = null;
+            }
             released = true;
             initialized = false;
             connectionId = String.Empty;

@@ -411,9 +411,12 @@ namespace Nokia.Chi.Product.Connections
             {
                 return;
             }
-            // From here the object is unusable: later public calls throw ObjectDisposedException,
-            // except Release, which then fails on the null trace.
-            trace = null;
+            // From here the object is unusable: later public calls throw ObjectDisposedException.
+            if (iChiMessaging != null)
+            {
+                iChiMessaging.Release();
+                iChiMessaging = null;
+            }
             released = true;
             initialized = false;
             connectionId = String.Empty;

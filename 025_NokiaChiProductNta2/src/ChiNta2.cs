@@ -167,9 +167,10 @@ namespace Nokia.Chi.Product.Nta2 {
                 return;
             }
             
-            // trace is cleared once the last reference is gone, so calling Release again
-            // afterwards fails at its first trace call.
-            trace = null;
+            if (iChiMessaging != null) {
+                iChiMessaging.Release ();
+                iChiMessaging = null;
+            }
             
             released = true;
             initialized = false;

@@ -209,10 +209,11 @@ namespace Nokia.Chi.Product.Sim
                 return;
             }
 
-            // After this, trace is null, so a later call to Release() or to any test method throws
-            // NullReferenceException on its first trace line, before the released check is
-            // reached.
-            trace = null;
+            if (iChiMessaging != null)
+            {
+                iChiMessaging.Release();
+                iChiMessaging = null;
+            }
 
             released = true;
             initialized = false;

@@ -237,6 +237,11 @@ namespace Nokia.Chi.Product.DeviceControl
                 return;
             }
 
+            if (this.iChiMessaging != null)
+            {
+                this.iChiMessaging.Release();
+                this.iChiMessaging = null;
+            }
             this.released = true;
             this.initialized = false;
             this.connectionId = string.Empty;

@@ -238,9 +238,11 @@ namespace Nokia.Chi.Product.Camera
                 return;
             }
 
-            // Clearing trace means a later public Release call on this same object throws
-            // NullReferenceException at its first trace line before reaching the IsReleased check.
-            this.trace = null;
+            if (this.iChiMessaging != null)
+            {
+                this.iChiMessaging.Release();
+                this.iChiMessaging = null;
+            }
             this.released = true;
             this.initialized = false;
             this.connectionId = string.Empty;

@@ -163,6 +163,12 @@ namespace Nokia.Chi.Product.EnoSWInformation
                 return;
             }
 
+            if (this.iChiMessaging != null)
+            {
+                this.iChiMessaging.Release();
+                this.iChiMessaging = null;
+            }
+
             this.released = true;
             this.initialized = false;
             this.connectionId = string.Empty;

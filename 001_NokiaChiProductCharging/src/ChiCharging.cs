@@ -189,7 +189,15 @@ namespace Nokia.Chi.Product.Charging
                   iChiMessaging = ChiMessaging.CreateInstance(ChiConnection);
               }
 
-              iChiMessaging.Initialize();
+              try
+              {
+                  iChiMessaging.Initialize();
+              }
+              catch
+              {
+                  iChiMessaging = null;
+                  throw;
+              }
           }
       }
 

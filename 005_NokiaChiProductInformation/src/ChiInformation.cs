@@ -158,7 +158,15 @@ namespace Nokia.Chi.Product.Information
                 }
                 // Initialize is called only on a newly assigned messaging object, never twice on
                 // the same one.
-                iChiMessaging.Initialize();
+                try
+                {
+                    iChiMessaging.Initialize();
+                }
+                catch
+                {
+                    iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

@@ -267,7 +267,15 @@ namespace Nokia.Chi.Product.DeviceStartup
                 {
                     iChiMessaging = ChiMessaging.CreateInstance(ChiConnection);
                 }
-                iChiMessaging.Initialize();
+                try
+                {
+                    iChiMessaging.Initialize();
+                }
+                catch
+                {
+                    iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

@@ -181,7 +181,15 @@ namespace Nokia.Chi.Product.Selftest
                 {
                     this.iChiMessaging = chiMessaging;
                 }
-                ((IInitializable)this.iChiMessaging).Initialize();
+                try
+                {
+                    ((IInitializable)this.iChiMessaging).Initialize();
+                }
+                catch
+                {
+                    this.iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

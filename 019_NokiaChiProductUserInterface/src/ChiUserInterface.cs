@@ -114,7 +114,15 @@ namespace Nokia.Chi.Product.UserInterface
                     iChiMessaging = ChiMessaging.CreateInstance(ChiConnection);
                 }
 
-                iChiMessaging.Initialize();
+                try
+                {
+                    iChiMessaging.Initialize();
+                }
+                catch
+                {
+                    iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

@@ -271,7 +271,15 @@ namespace Nokia.Chi.Product.Connections
                     this.iChiMessaging = ChiMessaging.CreateInstance(ChiConnection);
                 }
 
-                ((IInitializable)this.iChiMessaging).Initialize();
+                try
+                {
+                    ((IInitializable)this.iChiMessaging).Initialize();
+                }
+                catch
+                {
+                    this.iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

@@ -109,7 +109,12 @@ namespace Nokia.Chi.Product.Nta2 {
         internal virtual void InitializeMessaging(IChiMessaging chiMessaging) {
             if (iChiMessaging == null) {
                 iChiMessaging = chiMessaging != null ? chiMessaging : ChiMessaging.CreateInstance (ChiConnection);
-                ((IInitializable)iChiMessaging).Initialize ();
+                try {
+                    ((IInitializable)iChiMessaging).Initialize ();
+                } catch {
+                    iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

@@ -290,7 +290,15 @@ namespace Nokia.Chi.Product.Sim
                                         CreateInstance(ChiConnection);
                 }
 
-                iChiMessaging.Initialize();
+                try
+                {
+                    iChiMessaging.Initialize();
+                }
+                catch
+                {
+                    iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

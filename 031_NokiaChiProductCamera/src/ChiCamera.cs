@@ -170,7 +170,15 @@ namespace Nokia.Chi.Product.Camera
                     this.iChiMessaging = ChiMessaging.CreateInstance(this.ChiConnection);
                 }  
 
-                this.iChiMessaging.Initialize();
+                try
+                {
+                    this.iChiMessaging.Initialize();
+                }
+                catch
+                {
+                    this.iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

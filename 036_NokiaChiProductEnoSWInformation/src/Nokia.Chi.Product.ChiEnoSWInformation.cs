@@ -107,7 +107,15 @@ namespace Nokia.Chi.Product.EnoSWInformation
                     this.iChiMessaging = JsonMessaging.CreateInstance(this.ChiConnection);
                 }
 
-                this.iChiMessaging.Initialize();
+                try
+                {
+                    this.iChiMessaging.Initialize();
+                }
+                catch
+                {
+                    this.iChiMessaging = null;
+                    throw;
+                }
             }
         }
 

@@ -301,10 +301,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
                     row.Cells[ValueColumnNumber].Value = value;
                     row.Cells[ValueColumnNumber].Style.ForeColor = foreColor;
                     row.Cells[WarningColumnNumber].Tag = error;
-                    if (error != null)
-                    {
-                        row.Cells[WarningColumnNumber].Value = Properties.Resources.WarningIcon;
-                    }
+                    row.Cells[WarningColumnNumber].Value = error != null ? Properties.Resources.WarningIcon : null;
                 }
             }
         }
@@ -710,7 +707,7 @@ namespace Nokia.CareSuite.PlugIns.MurzimProductInfo
         private void HandleWarningGridCellClick(object sender, DataGridViewCellEventArgs e)
         {
             DataGridView grid = sender as DataGridView;
-            if (grid != null && e.ColumnIndex == WarningColumnNumber)
+            if (grid != null && e.ColumnIndex == WarningColumnNumber && e.RowIndex >= 0)
             {
                 // Only clicks in the warning column reach the presenter. The Tag may be null when
                 // the row had no error.

@@ -44,7 +44,14 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
             get
             {
                 IntPtr intPtr = Marshal.SecureStringToBSTR(this.login);
-                return Marshal.PtrToStringUni(intPtr);
+                try
+                {
+                    return Marshal.PtrToStringUni(intPtr);
+                }
+                finally
+                {
+                    Marshal.ZeroFreeBSTR(intPtr);
+                }
             }
         }
 

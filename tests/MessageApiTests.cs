@@ -36,6 +36,7 @@ namespace ServiceTool.Tests
 
             MessageXmlIsiMessage xml = Loader.MessageXmlIsiMessageFactory(MessageXmlText);
             Assert.Equal("0x41", xml.FieldRaw("Target"));
+            Assert.Single(xml.Subblocks);
             SubblockXml subblock = xml.Subblock("INFO_SB_SN_IMEI_PLAIN");
             Assert.Equal("INFO_SB_SN_IMEI_PLAIN", subblock.SubblockId);
             Assert.Equal("123456789012345", subblock.Field("Imei"));
@@ -66,6 +67,8 @@ namespace ServiceTool.Tests
             encoder.EncodeSubblockHeader(8, 0x41);
             encoder.AddReference("SB_LENGTH", 8, true);
             encoder.EncodeAsciiString("AB", false);
+            encoder.EncodeAsciiString("CD", true);
+            encoder.EncodeNumber(0x7F, 8, true);
             encoder.EndBlock("SB_LENGTH");
             encoder.EndBlock("PHONET_MESSAGE_LENGTH");
             byte[] data = encoder.BinaryData;
@@ -76,6 +79,8 @@ namespace ServiceTool.Tests
             decoder.DecodeSubblockHeader(8, 0x41);
             decoder.AddReference("SB_LENGTH", decoder.DecodeNumber(8, false));
             Assert.Equal("AB", decoder.DecodeAsciiString(false, 2));
+            Assert.Equal("CD", decoder.DecodeAsciiString(true, 2));
+            Assert.Equal(0x7F, decoder.DecodeNumber(8, false));
             decoder.EndBlock("SB_LENGTH");
             decoder.EndBlock("PHONET_MESSAGE_LENGTH");
             Assert.True(decoder.IsExhausted());

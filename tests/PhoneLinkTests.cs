@@ -75,6 +75,9 @@ namespace ServiceTool.Tests
             Assert.NotNull(connections.ChiIsiConnection);
             Assert.NotNull(connections.ChiJsonConnection);
             Assert.NotEqual(connections.ChiIsiConnection.GetConnectionId(), connections.ChiJsonConnection.GetConnectionId());
+            IChiDeviceStartup anyPort = FuseStartup.CreateInstance();
+            anyPort.Initialize();
+            Assert.NotNull(anyPort.WaitDeviceReady(65535, ConnectionIdEnum.JSON, TimeSpan.FromSeconds(1)).ChiJsonConnection);
             int port = 0;
             ConnectionIdEnum type = ConnectionIdEnum.UNKNOWN;
             IChiDeviceStartup parser = FuseStartup.CreateInstance();

@@ -170,6 +170,27 @@ namespace ServiceTool.Tests
         }
 
         [Fact]
+        public void ProductInfoWarningIconGoesWithTheErrorAndTheWarningHeaderOpensNothing()
+        {
+            using (var phone = new PluggedPhone("Wezen", WezenValues))
+            using (var form = new Form())
+            {
+                var view = new WezenCdmaProductInfoView(new WezenAdaptation(phone.ConnectionId), new ApplicationPreferencesManager(Path.Combine(Path.GetTempPath(), "unused.xml"), new XmlDocument[0]), new ActionReporter(),
+                    new SoftwareStatusService(), new Policy { ShowWarnings = true });
+                form.Controls.Add(view);
+                form.Show();
+                var grid = Find<DataGridView>(view, "gridViewBasic");
+
+                view.AddBasicProductInfoRow("PSN number", "<ERROR>", new TimeoutException(), System.Drawing.Color.Red);
+                view.UpdateBasicProductInfoRow("PSN number", "ABC123456", null, System.Drawing.Color.Black);
+                typeof(WezenCdmaProductInfoView).GetMethod("HandleWarningGridCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(view, new object[] { grid, new DataGridViewCellEventArgs(0, -1) });
+
+                Assert.Null(grid.Rows[0].Cells[0].Value);
+            }
+        }
+
+        [Fact]
         public void ProductModeShowsThePhonesModeAndRefreshReadsItAgain()
         {
             using (var phone = new PluggedPhone("Wezen", WezenValues))

@@ -273,7 +273,7 @@ namespace Nokia.Chi.Product.Connections
 
                 try
                 {
-                    ((IInitializable)this.iChiMessaging).Initialize();
+                    this.iChiMessaging.Initialize();
                 }
                 catch
                 {

@@ -171,7 +171,7 @@ namespace Nokia.Chi.Product.DeviceControl
                 }
                 try
                 {
-                    ((IInitializable)iChiMessaging).Initialize();
+                    iChiMessaging.Initialize();
                 }
                 catch
                 {

@@ -110,7 +110,7 @@ namespace Nokia.Chi.Product.Nta2 {
             if (iChiMessaging == null) {
                 iChiMessaging = chiMessaging != null ? chiMessaging : ChiMessaging.CreateInstance (ChiConnection);
                 try {
-                    ((IInitializable)iChiMessaging).Initialize ();
+                    iChiMessaging.Initialize ();
                 } catch {
                     iChiMessaging = null;
                     throw;

@@ -183,7 +183,7 @@ namespace Nokia.Chi.Product.Selftest
                 }
                 try
                 {
-                    ((IInitializable)this.iChiMessaging).Initialize();
+                    this.iChiMessaging.Initialize();
                 }
                 catch
                 {

@@ -57,7 +57,7 @@ namespace Nokia.Murzim.Uefi.PhoneInfoApp
 
             // Raw messaging is created after base.Initialize so MurzimConnection is ready.
             murzimRawMessaging = MurzimRawMessaging.CreateInstance(MurzimConnection);
-            ((IInitializable)murzimRawMessaging).Initialize();
+            murzimRawMessaging.Initialize();
         }
 
         #endregion
@@ -240,7 +240,7 @@ namespace Nokia.Murzim.Uefi.PhoneInfoApp
             {
                 if(murzimRawMessaging != null)
                 {
-                    ((IReleasable)murzimRawMessaging).Release();
+                    murzimRawMessaging.Release();
                     murzimRawMessaging = null;
                 }
             }

@@ -17,9 +17,8 @@ using FuseStartup = Nokia.Chi.Product.DeviceStartup.Fuse.ChiDeviceStartup;
 namespace ServiceTool.Tests
 {
     /// <summary>
-    /// The Chi test areas over the phone link (jobs 22 to 28): charging (001), self tests (016),
-    /// user interface (019), connections (022), SIM (027), device control (030) and camera (031),
-    /// each through discovery and the part's public class, against a simulated phone whose
+    /// The Chi test areas over the phone link: charging, self tests, user interface, connections,
+    /// SIM, device control and camera, each through discovery and the area's public class, against a simulated phone whose
     /// profile each test writes.
     /// </summary>
     public class ChiTestAreaTests : IDisposable

@@ -11,7 +11,7 @@ using Xunit;
 namespace ServiceTool.Tests
 {
     /// <summary>
-    /// Jobs 36-38 (ISI message API) and 17 (tracing).
+    /// The ISI message API and tracing.
     /// </summary>
     public class MessageApiTests
     {

@@ -23,7 +23,7 @@ using Xunit;
 namespace ServiceTool.Tests
 {
     /// <summary>
-    /// The Murzim plug-ins (jobs 6, 8 and 12): the real views and models on the adaptations of a
+    /// The Murzim plug-ins: the real views and models on the adaptations of a
     /// simulated Murzim phone whose profile each test writes.
     /// </summary>
     public class MurzimPlugInTests : MurzimPhoneTest

@@ -50,7 +50,7 @@ namespace ServiceTool.Tests
 
         /// <summary>
         /// Plugs in a Murzim phone running the given software with the given profile values and
-        /// waits for its links (023).
+        /// waits for its links.
         /// </summary>
         protected DeviceConnections Plug(string mode, string values, ConnectionIdEnum link)
         {
@@ -73,7 +73,7 @@ namespace ServiceTool.Tests
     }
 
     /// <summary>
-    /// The Murzim library (jobs 30-35) over a FUSE connection to a simulated Murzim phone whose
+    /// The Murzim library over a FUSE connection to a simulated Murzim phone whose
     /// profile each test writes; the profile's Mode says whether it starts in the OS or in UEFI.
     /// </summary>
     public class MurzimTests : MurzimPhoneTest
@@ -90,7 +90,7 @@ namespace ServiceTool.Tests
             "<Nv.550>0A0B0C</Nv.550>";
 
         /// <summary>
-        /// Plugs in a Murzim phone in the given mode, discovers it (023) and opens a Murzim
+        /// Plugs in a Murzim phone in the given mode, discovers it and opens a Murzim
         /// connection on its JSON link.
         /// </summary>
         private IMurzimFuseConnection Connect(string mode)

@@ -9,7 +9,7 @@ using Xunit;
 namespace ServiceTool.Tests
 {
     /// <summary>
-    /// NTA2 (025): FM radio block sequences through discovery and ChiNta2, against a simulated
+    /// NTA2: FM radio block sequences through discovery and ChiNta2, against a simulated
     /// phone whose FM receiver values each test writes.
     /// </summary>
     public class Nta2Tests : IDisposable

@@ -12,8 +12,8 @@ using IsiStartup = Nokia.Chi.Product.DeviceStartup;
 namespace ServiceTool.Tests
 {
     /// <summary>
-    /// The Chi library over the phone link: discovery (023, 035), device startup (014),
-    /// product information over ISI (005) and over JSON-RPC (036), against a simulated phone
+    /// The Chi library over the phone link: discovery, device startup, product information
+    /// over ISI and over JSON-RPC, against a simulated phone
     /// whose profile each test writes.
     /// </summary>
     public class PhoneLinkTests : IDisposable

@@ -1,5 +1,5 @@
 // Stand-in for the FUSE driver's DtlConnection COM class (FuseLib interop): one open connection
-// to the simulated phone. It implements 023's [ComImport] IDtlConnection as a managed class.
+// to the simulated phone. It implements the interop's [ComImport] IDtlConnection as a managed class.
 using System;
 
 namespace FuseLib

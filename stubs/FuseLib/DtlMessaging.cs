@@ -1,6 +1,6 @@
 // Stand-in for the FUSE driver's DtlMessaging COM class and its IConnectionReservation
 // (FuseLib interop): sends frames over a connection to the simulated phone and delivers its
-// replies. It implements 035's [ComImport] IDtlMessaging as a managed class.
+// replies. It implements the interop's [ComImport] IDtlMessaging as a managed class.
 using System;
 using System.Collections.Generic;
 

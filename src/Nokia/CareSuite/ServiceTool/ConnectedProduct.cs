@@ -34,7 +34,7 @@ namespace Nokia.CareSuite.ServiceTool
         /// <summary>
         /// Adds the services the views share besides the program's preferences: action reporting,
         /// the software status, and the display policy composed with MEF from the exports of the program's
-        /// parts (029).
+        /// parts.
         /// </summary>
         /// <param name="services">The application's services.</param>
         public static void AddViewServices(ServiceManager services)
@@ -97,7 +97,7 @@ namespace Nokia.CareSuite.ServiceTool
 
         /// <summary>
         /// Opens the ISI and JSON links of the phone on any port; when the links say the phone is
-        /// a Murzim one, adds its adaptations (021 <see cref="MurzimProduct"/>), else closes them.
+        /// a Murzim one, adds its adaptations (<see cref="MurzimProduct"/>), else closes them.
         /// </summary>
         private static bool RegisterMurzim(ServiceManager services)
         {

@@ -43,15 +43,7 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
         {
             get
             {
-                IntPtr intPtr = Marshal.SecureStringToBSTR(this.login);
-                try
-                {
-                    return Marshal.PtrToStringUni(intPtr);
-                }
-                finally
-                {
-                    Marshal.ZeroFreeBSTR(intPtr);
-                }
+                return PlainText(this.login);
             }
         }
 
@@ -59,15 +51,23 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
         {
             get
             {
-                IntPtr intPtr = Marshal.SecureStringToBSTR(this.password);
-                try
-                {
-                    return Marshal.PtrToStringUni(intPtr);
-                }
-                finally
-                {
-                    Marshal.ZeroFreeBSTR(intPtr);
-                }
+                return PlainText(this.password);
+            }
+        }
+
+        /// <summary>
+        /// Copies the secure text out through a BSTR that is zeroed and freed afterwards.
+        /// </summary>
+        private static string PlainText(SecureString secureString)
+        {
+            IntPtr intPtr = Marshal.SecureStringToBSTR(secureString);
+            try
+            {
+                return Marshal.PtrToStringUni(intPtr);
+            }
+            finally
+            {
+                Marshal.ZeroFreeBSTR(intPtr);
             }
         }
 

@@ -69,6 +69,14 @@ namespace Nokia.Chi.Product.DeviceStartup.Fuse
             Identifier = null;
             ConnectionType = ConnectionIdEnum.UNKNOWN;
         }
+
+        /// <summary>
+        /// Tells whether the connection is on the wanted port; 65535 means all ports.
+        /// </summary>
+        public bool IsOnPort(int portId)
+        {
+            return PortID == portId || portId == 65535;
+        }
     }
 
     /// <summary>
@@ -289,9 +297,8 @@ namespace Nokia.Chi.Product.DeviceStartup.Fuse
             {
                 if (i.ConnectionType == connectionType)
                 {
-                    // 65535 is the "all ports" value, so any connection of the wanted type counts
-                    // as found.
-                    if (i.PortID == portId || portId == 65535)
+                    // With the "all ports" value, any connection of the wanted type counts as found.
+                    if (i.IsOnPort(portId))
                     {
                         exist = true;
                     }                
@@ -315,23 +322,22 @@ namespace Nokia.Chi.Product.DeviceStartup.Fuse
                 trace.TraceInformation("{0} Device connections found, count{1}.", MethodBase.GetCurrentMethod().Name,info.Length);
                 foreach (ConnectionInfo i in info)
                 {
-                    // Creation requires a port match, 65535 matching any port; at most one
-                    // connection of each type is kept.
-                    if (deviceConnections.ChiIsiConnection == null && i.ConnectionType == ConnectionIdEnum.ISI && (i.PortID == portId || portId == 65535))
+                    // Creation requires a port match; at most one connection of each type is kept.
+                    if (deviceConnections.ChiIsiConnection == null && i.ConnectionType == ConnectionIdEnum.ISI && i.IsOnPort(portId))
                     {
                         DtlConnection dtlConnectionIsi;
                         deviceConnections.ChiIsiConnection = this.fuseClient.CreateFuseConnection(i.Identifier, out dtlConnectionIsi);
                         deviceConnections.dtlConnectionIsi = dtlConnectionIsi;
                         trace.TraceInformation("Chi ISI connection created.");
                     }
-                    else if (deviceConnections.ChiJsonConnection == null && i.ConnectionType == ConnectionIdEnum.JSON && (i.PortID == portId || portId == 65535))
+                    else if (deviceConnections.ChiJsonConnection == null && i.ConnectionType == ConnectionIdEnum.JSON && i.IsOnPort(portId))
                     {
                         DtlConnection dtlConnectionJson;
                         deviceConnections.ChiJsonConnection = this.fuseClient.CreateFuseConnection(i.Identifier, out dtlConnectionJson);
                         deviceConnections.dtlConnectionJson = dtlConnectionJson;
                         trace.TraceInformation("Chi Json connection created.");
                     }
-                    else if (deviceConnections.ChiDiagConnection == null && i.ConnectionType == ConnectionIdEnum.DIAG && (i.PortID == portId || portId == 65535))
+                    else if (deviceConnections.ChiDiagConnection == null && i.ConnectionType == ConnectionIdEnum.DIAG && i.IsOnPort(portId))
                     {
                         DtlConnection dtlConnectionDiag;
                         deviceConnections.ChiDiagConnection = this.fuseClient.CreateFuseConnection(i.Identifier, out dtlConnectionDiag);
@@ -570,9 +576,9 @@ namespace Nokia.Chi.Product.DeviceStartup.Fuse
                         ConnectionInfo info = GetConnectionInfo(connectionServices.ConnectionIdentifiers[index]);
                         if (info.ConnectionType != ConnectionIdEnum.UNKNOWN)
                         {
-                            // Port 65535 matches any port; the first present connection in
-                            // collection order with the wanted type wins.
-                            if (info.PortID == portID || portID == 65535)
+                            // The first present connection in collection order on the wanted port
+                            // (or any port) with the wanted type wins.
+                            if (info.IsOnPort(portID))
                             {
                                 if (info.ConnectionType == connectionType)
                                 {

@@ -101,6 +101,18 @@ namespace ServiceTool.Tests
         }
 
         /// <summary>
+        /// Shows the real Wezen Product Info view on the plugged phone in the form.
+        /// </summary>
+        private static WezenCdmaProductInfoView ShowView(Form form, PluggedPhone phone, bool showWarnings, SoftwareStatusService status)
+        {
+            var view = new WezenCdmaProductInfoView(new WezenAdaptation(phone.ConnectionId), new ApplicationPreferencesManager(Path.Combine(Path.GetTempPath(), "unused.xml"), new XmlDocument[0]), new ActionReporter(),
+                status, new Policy { ShowWarnings = showWarnings });
+            form.Controls.Add(view);
+            form.Show();
+            return view;
+        }
+
+        /// <summary>
         /// Opens the real Wezen Product Info view on the plugged phone, expands a section and
         /// gives its rows once the read has filled them.
         /// </summary>
@@ -108,10 +120,7 @@ namespace ServiceTool.Tests
         {
             using (var form = new Form())
             {
-                var view = new WezenCdmaProductInfoView(new WezenAdaptation(phone.ConnectionId), new ApplicationPreferencesManager(Path.Combine(Path.GetTempPath(), "unused.xml"), new XmlDocument[0]), new ActionReporter(),
-                    status ?? new SoftwareStatusService(), new Policy { ShowWarnings = showWarnings });
-                form.Controls.Add(view);
-                form.Show();
+                var view = ShowView(form, phone, showWarnings, status ?? new SoftwareStatusService());
                 ((IActivatable)view).Activate();
                 var gridView = Find<DataGridView>(view, grid);
                 Find<Nokia.CareSuite.UI.Controls.Plugin.Section>(view, section).IsExpanded = true;
@@ -175,10 +184,7 @@ namespace ServiceTool.Tests
             using (var phone = new PluggedPhone("Wezen", WezenValues))
             using (var form = new Form())
             {
-                var view = new WezenCdmaProductInfoView(new WezenAdaptation(phone.ConnectionId), new ApplicationPreferencesManager(Path.Combine(Path.GetTempPath(), "unused.xml"), new XmlDocument[0]), new ActionReporter(),
-                    new SoftwareStatusService(), new Policy { ShowWarnings = true });
-                form.Controls.Add(view);
-                form.Show();
+                var view = ShowView(form, phone, true, new SoftwareStatusService());
                 var grid = Find<DataGridView>(view, "gridViewBasic");
 
                 view.AddBasicProductInfoRow("PSN number", "<ERROR>", new TimeoutException(), System.Drawing.Color.Red);

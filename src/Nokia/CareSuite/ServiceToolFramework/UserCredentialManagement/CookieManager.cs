@@ -25,7 +25,7 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
                 try
                 {
                     DirectorySecurity ds = Directory.GetAccessControl(cookieDirectory);
-                    ds.AddAccessRule(new FileSystemAccessRule(EveryoneGroup, FileSystemRights.FullControl, AccessControlType.Allow));
+                    ds.AddAccessRule(new FileSystemAccessRule(CurrentUser, FileSystemRights.FullControl, AccessControlType.Allow));
                     Directory.SetAccessControl(cookieDirectory, ds);
                 }
                 catch (PlatformNotSupportedException ex)
@@ -41,12 +41,11 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
             get { return cookieDirectory; }
         }
 
-        private static IdentityReference EveryoneGroup
+        private static IdentityReference CurrentUser
         {
             get
             {
-                var sid = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-                return sid.Translate(typeof(NTAccount)) as NTAccount;
+                return WindowsIdentity.GetCurrent().User;
             }
         }
 
@@ -128,8 +127,10 @@ namespace Nokia.CareSuite.ServiceToolFramework.UserCredentialManagement
 
             try
             {
+                // The cookie holds a password, so it keeps no inherited rules: only its user may read it.
                 var fSecurity = File.GetAccessControl(fileName);
-                fSecurity.AddAccessRule(new FileSystemAccessRule(EveryoneGroup, FileSystemRights.FullControl, AccessControlType.Allow));
+                fSecurity.SetAccessRuleProtection(true, false);
+                fSecurity.AddAccessRule(new FileSystemAccessRule(CurrentUser, FileSystemRights.FullControl, AccessControlType.Allow));
                 File.SetAccessControl(fileName, fSecurity);
             }
             catch (PlatformNotSupportedException ex)

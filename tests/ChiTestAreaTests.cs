@@ -218,6 +218,9 @@ namespace ServiceTool.Tests
 
             Assert.Equal(600, camera.SnapPicture(1, false, this.folder, "snap"));
             Assert.Equal(image, File.ReadAllBytes(Path.Combine(this.folder, "snap.jpg")));
+            // A second picture under the same name is refused, and the first file stays.
+            Assert.Throws<Exception>(() => camera.SnapPicture(1, false, this.folder, "snap"));
+            Assert.Equal(image, File.ReadAllBytes(Path.Combine(this.folder, "snap.jpg")));
             Assert.Equal(0, camera.RunTest(1, (int)SensorConfig.ShutterTest));
             CameraResult result = camera.ReadTestResult(1);
             Assert.Equal(1, result.CameraId);

@@ -603,8 +603,8 @@ namespace Nokia.Chi.Product.Camera
 
             try
             {
-                // An existing file with the same name is left untouched and the new image is
-                // dropped, yet the method still returns that older file's length.
+                // An existing file with the same name is left untouched, and the new image is
+                // refused with an exception rather than passed off as saved.
                 if (!File.Exists(fullPath))
                 {
                     using (FileStream fs = File.Create(fullPath))
@@ -616,6 +616,10 @@ namespace Nokia.Chi.Product.Camera
                             fs.WriteByte(b);
                         }
                     }
+                }
+                else
+                {
+                    throw new IOException("Camera: image file already exists: " + fullPath);
                 }
             }
             catch(Exception e)

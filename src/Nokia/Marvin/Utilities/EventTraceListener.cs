@@ -95,7 +95,7 @@ namespace Nokia.Marvin.Utilities
             try
             {
                 // If this send throws, the catch block reconnects and sends once more. A second
-                // failure is thrown on to the caller.
+                // failure drops the event, so tracing never fails the caller.
                 traceService.SendTraceItem(traceItem);
             }
             catch (Exception)
@@ -107,7 +107,13 @@ namespace Nokia.Marvin.Utilities
                 if (tracingEnabled == false)
                     return;
 
-                traceService.SendTraceItem(traceItem);
+                try
+                {
+                    traceService.SendTraceItem(traceItem);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 

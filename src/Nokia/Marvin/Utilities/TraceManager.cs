@@ -13,7 +13,7 @@ namespace Nokia.Marvin.Utilities
             this.TraceSources = new TraceSourceCollection();
 
             // TracingEnabled is a static auto-property, so unless it was set earlier it is false
-            // here. In that case no listener is created and Listener stays null.
+            // here. In that case no listener is created here, and EnableTracing creates it.
             if (TracingEnabled)
             {
                 EventTraceListener listener = new EventTraceListener();
@@ -45,6 +45,11 @@ namespace Nokia.Marvin.Utilities
         {
             if (enable)
             {
+                if (Listener == null)
+                {
+                    Listener = new EventTraceListener { TraceOutputOptions = TraceOptions.DateTime | TraceOptions.Timestamp | TraceOptions.ThreadId };
+                }
+
                 // The Contains check keeps repeated enabling from attaching the same listener to a
                 // source twice.
                 foreach (TraceSource source in TraceSources)

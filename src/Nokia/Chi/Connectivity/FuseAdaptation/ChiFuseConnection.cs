@@ -209,12 +209,13 @@ namespace Nokia.Chi.Connectivity.FuseAdaptation
 
         /// <summary>
         /// Helper method to release one COM object. A FUSE object that is a managed class (the
-        /// stand-in interop of stubs/) has no COM reference to release.
+        /// stand-in interop of stubs/) has no COM reference to release, and one that Initialize
+        /// never created is null.
         /// </summary>
         /// <param name="o">COM object to release.</param>
         internal static void ReleaseComObject(object o)
         {
-            if (Marshal.IsComObject(o))
+            if (o != null && Marshal.IsComObject(o))
             {
                 Marshal.ReleaseComObject(o);
             }

@@ -194,7 +194,7 @@ namespace ServiceTool.Tests
             bootManager.RebootToFlashApp();
             Assert.Equal(PhoneMode.FlashApp, SimulatedPhone.Current.Uefi.Mode);
             bootManager.Shutdown();
-            Assert.Equal(PhoneMode.BootManager, SimulatedPhone.Current.Uefi.Mode);
+            Assert.Equal("true", Phone.Get(MurzimValues.ShutDown));
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Stubs.Phone
             UefiDispatcher uefi = phone.Uefi;
             PhoneState state = phone.State;
 
-            // Boot Manager: mode changes (no reply), reboot, timeouts, battery, info.
+            // Boot Manager: mode changes (no reply), reboot, shutdown, timeouts, battery, info.
             uefi.Register(PhoneMode.BootManager, 'M', ModeChange(uefi, PhoneMode.MassStorage));
             uefi.Register(PhoneMode.BootManager, 'S', ModeChange(uefi, PhoneMode.FlashApp));
             uefi.Register(PhoneMode.BootManager, 'P', ModeChange(uefi, PhoneMode.PhoneInfoApp));
@@ -39,6 +39,11 @@ namespace Stubs.Phone
                 {
                     uefi.Mode = PhoneMode.BootManager;
                     return UefiDispatcher.Reply('R', 0);
+                });
+                uefi.Register(mode, 'T', request =>
+                {
+                    state.Set(MurzimValues.ShutDown, "true");
+                    return UefiDispatcher.Reply('T', 0);
                 });
                 uefi.Register(mode, 'D', request =>
                 {

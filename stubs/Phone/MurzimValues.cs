@@ -37,6 +37,9 @@ namespace Stubs.Phone
         /// <summary>"true" once a UEFI application's timeouts are disabled.</summary>
         public const string TimeoutsDisabled = "TimeoutsDisabled";
 
+        /// <summary>"true" once the phone is shut down from a UEFI application.</summary>
+        public const string ShutDown = "ShutDown";
+
         /// <summary>Prefix of an NV item's value (the item id follows), bytes in hex.</summary>
         public const string NvItemPrefix = "Nv.";
 

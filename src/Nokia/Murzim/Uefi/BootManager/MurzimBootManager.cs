@@ -124,7 +124,7 @@ namespace Nokia.Murzim.Uefi.BootManager
                 // This method waits for a reply, unlike Reboot. Only the fourth byte is inspected,
                 // so a reply shorter than four bytes throws IndexOutOfRangeException, which is
                 // logged and rethrown.
-                byte[] response = murzimRawMessaging.SendAndReceive(new byte[] { 78, 79, 75, 82 }, TimeSpan.FromMilliseconds(500.0));
+                byte[] response = murzimRawMessaging.SendAndReceive(new byte[] { 78, 79, 75, 84 }, TimeSpan.FromMilliseconds(500.0));
 
                 // A value other than 'T' is not treated as an error.
                 if ((char)response[3] == 'T')

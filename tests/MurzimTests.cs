@@ -169,6 +169,11 @@ namespace ServiceTool.Tests
             byte[] efs = Enumerable.Range(0, 200).Select(i => (byte)i).ToArray();
             nv.WriteEfsNvItem("info/com_test/efsData.bin", efs);
             Assert.Equal(efs, nv.ReadEfsData("info/com_test/efsData.bin"));
+            // Data shorter than 106 bytes is an Item, and 106 bytes or more is Data.
+            nv.WriteEfsNvItem("info/com_test/item.bin", new byte[105]);
+            nv.WriteEfsNvItem("info/com_test/data.bin", new byte[106]);
+            Assert.Equal("Item", Phone.Get(MurzimValues.EfsTypePrefix + "info/com_test/item.bin"));
+            Assert.Equal("Data", Phone.Get(MurzimValues.EfsTypePrefix + "info/com_test/data.bin"));
             nv.DeleteEfsData("info/com_test/efsData.bin");
             Assert.Null(Phone.Get(MurzimValues.EfsFilePrefix + "info/com_test/efsData.bin"));
             nv.FlushNvData();

@@ -46,6 +46,9 @@ namespace Stubs.Phone
         /// <summary>Prefix of an EFS file's value (the path follows), bytes in hex.</summary>
         public const string EfsFilePrefix = "Efs:";
 
+        /// <summary>Prefix of the item type (Item or Data) an EFS file was written as (the path follows).</summary>
+        public const string EfsTypePrefix = "EfsType:";
+
         /// <summary>"true" once NV data is flushed.</summary>
         public const string NvFlushed = "NvFlushed";
 

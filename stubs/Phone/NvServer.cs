@@ -29,6 +29,7 @@ namespace Stubs.Phone
             phone.JsonRpc.Register("WriteEFSData", parameters =>
             {
                 state.Set(MurzimValues.EfsFilePrefix + FilePath(parameters), Hex.ToText(Data(parameters, "Data")));
+                state.Set(MurzimValues.EfsTypePrefix + FilePath(parameters), (string)parameters["ItemType"]);
                 return new JObject();
             });
             phone.JsonRpc.Register("DeleteEFSData", parameters =>

@@ -399,9 +399,9 @@ namespace Nokia.Murzim.Ncsd.Nv
             // never choose it themselves.
             string itemType = "Item";
 
-            // Lengths up to and including 106 bytes are sent as "Item", and 107 bytes or more as
-            // "Data". For example, a 106-byte array is an Item and a 107-byte array is Data.
-            if (efsData.Length > 106)
+            // Lengths below 106 bytes are sent as "Item", and 106 bytes or more as "Data". For
+            // example, a 105-byte array is an Item and a 106-byte array is Data.
+            if (efsData.Length >= 106)
             {
                 itemType = "Data";
             }

@@ -28,8 +28,9 @@ namespace Stubs.Phone
                 Bytes("EFSData", Stored(state, MurzimValues.EfsFilePrefix + FilePath(parameters), "EFS file not found")));
             phone.JsonRpc.Register("WriteEFSData", parameters =>
             {
-                state.Set(MurzimValues.EfsFilePrefix + FilePath(parameters), Hex.ToText(Data(parameters, "Data")));
-                state.Set(MurzimValues.EfsTypePrefix + FilePath(parameters), (string)parameters["ItemType"]);
+                string path = FilePath(parameters);
+                state.Set(MurzimValues.EfsFilePrefix + path, Hex.ToText(Data(parameters, "Data")));
+                state.Set(MurzimValues.EfsTypePrefix + path, (string)parameters["ItemType"]);
                 return new JObject();
             });
             phone.JsonRpc.Register("DeleteEFSData", parameters =>
